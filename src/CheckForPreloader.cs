@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class CheckForPreloader : MonoBehaviour {
+
+	public GameObject PreloaderPrefab;
+
+	void Awake ()
+	{
+		// The lookup is by name, so the copy is renamed to drop "(Clone)". Later scenes then find
+		// it and don't spawn another.
+		if (!GameObject.Find("PreloaderPrefab")) {
+
+			GameObject Preloader = (GameObject)Instantiate(PreloaderPrefab);
+
+			// rename now here
+			Preloader.gameObject.name = PreloaderPrefab.name;
+
+		}
+	}
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyAfter : MonoBehaviour {
+
+	public float time = 1f;
+	// Use this for initialization
+	void Start () {
+		Destroy (gameObject, time);
+	}
+
+}
