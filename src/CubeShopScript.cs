@@ -150,7 +150,7 @@ public class CubeShopScript : MonoBehaviour
             }
             else if(allSkinPlaceholders[curImageNum].GetComponent<ShopIdentifier>().skinName == "light")
             {
-                SwitchBuyButtonTo(0);
+                SwitchBuyButtonTo(2);
             }
             else
             {

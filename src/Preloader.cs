@@ -70,7 +70,8 @@ public class Preloader : MonoBehaviour , IPublishingListener {
 	}
 
 	public void MoreFreeGamesStatusChanged(MoreFreeGamesStatus status) {
-
+		if (MoreGamesScript.instance != null)
+			MoreGamesScript.MoreFreeGamesStatusChanged (status);
 	}
 		
 	void Awake(){

@@ -7,6 +7,7 @@ public class ShopScript : MonoBehaviour
     public GameObject cubeShopPanel;
     public GameObject backgroundShopPanel;
     public Text coinsNumText;
+    public int[] unlockPrice;
     public static ShopScript instance;
 
     /// <summary>

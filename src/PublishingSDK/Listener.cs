@@ -172,7 +172,7 @@ namespace PublishingSDK
 					return; 
 				}
 				s_listener.ReceivedAdAvailableStatus(location, (AdAvailableStatus)status);
-				if (status == (int) AdAvailableStatus.READY){
+				if (status == (int) AdAvailableStatus.AVAILABLE){
                     if(location == "new_spin_gacha") {
                         GatchaScript.instance.RewardedVideoReady();
                     }
