@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public static class CommandRunner
 {
     const int DragFrames = 30; // half a second of frames
+    const string Usage = "Commands: click NAME, type NAME TEXT, key KEY, drag X1 Y1 X2 Y2, wait SECONDS, show";
 
     public static void Execute(string line)
     {
@@ -37,13 +38,13 @@ public static class CommandRunner
                     System.Console.Out.Write(Show());
                     break;
                 default:
-                    System.Console.Out.WriteLine("Commands: click NAME, type NAME TEXT, key KEY, drag X1 Y1 X2 Y2, wait SECONDS, show");
+                    System.Console.Out.WriteLine(Usage);
                     break;
             }
         }
         catch (System.IndexOutOfRangeException)
         {
-            System.Console.Out.WriteLine("Commands: click NAME, type NAME TEXT, key KEY, drag X1 Y1 X2 Y2, wait SECONDS, show");
+            System.Console.Out.WriteLine(Usage);
         }
         catch (System.FormatException)
         {
@@ -155,15 +156,16 @@ public static class CommandRunner
         System.Console.Out.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message + place);
     }
 
-    // The scene's active texts (input fields and sliders too), the sprites of its active images, its buttons
-    // (interactable or not) and the objects with a renderer (material and position), one a line in the order made.
+    // What is on screen: the scene's active texts (input fields and sliders too), the sprites of its active images,
+    // its buttons (interactable or not) and the objects with a renderer (material and position), one a line in the
+    // order they were made.
     public static string Show()
     {
         StringBuilder listing = new StringBuilder();
         listing.Append("scene ").Append(EngineHost.ActiveSceneName).Append('\n');
         foreach (GameObject gameObject in EngineHost.SceneObjects())
         {
-            if (!gameObject.activeInHierarchy) continue;
+            if (!gameObject.activeInHierarchy || !InView(gameObject.transform)) continue;
             Text text = gameObject.GetComponent<Text>();
             if (text != null && text.enabled && text.text != "") listing.Append("text ").Append(gameObject.name).Append(": ").Append(text.text).Append('\n');
             InputField field = gameObject.GetComponent<InputField>();
@@ -188,5 +190,17 @@ public static class CommandRunner
             }
         }
         return listing.ToString();
+    }
+
+    // Within the main camera's view, and so are its parents (a panel moved out of view takes its children along).
+    static bool InView(Transform transform)
+    {
+        Camera camera = Camera.main;
+        for (; camera != null && transform != null; transform = transform.parent)
+        {
+            Vector3 viewport = camera.WorldToViewportPoint(transform.position);
+            if (viewport.x < 0f || viewport.x > 1f || viewport.y < 0f || viewport.y > 1f) return false;
+        }
+        return true;
     }
 }

@@ -1,13 +1,15 @@
 // The match scenes: GameScene and Tutorial, the board (tower, cube prefab, drag plane, both players' spheres and
 // slots) and the panels their scripts look up, with the fields a scene file sets.
 //
-// The board's geometry: the camera (0, 3, -10), half height 8, shows world y -5 to 11, so the lowest 30% of the
-// screen (where a released cube goes back to its slot) is below y -0.2 and the lowest 20% below y -1.8. The tower
-// stands at the origin, cube i centred at y i + 0.5. A cube's detector (a trigger under its model) covers the
-// height from its own centre down to the centre of the cube below, across the board: a carried cube (the player's
-// is held at x -1.5, the opponent's is carried to x -0.25) whose top reaches a detector lifts the tower from that
-// cube, so that the gap follows the cube and a cube centred at height h + 0.5 is inserted at index h. Both
-// players' slots are below the tower (y -3.6), so every carried cube comes up from below.
+// The board's geometry: the camera at (0, 5, -10), half height 13, shows world y -8 to 18 and x -7.3 to 7.3 (the
+// turn clock sits at x -6.5 and slides out to -9.5, as GameManager moves it), so the lowest 30% of the screen, where
+// a released cube goes back to its slot, is below y -0.2 (where PlayerController stops following the pointer's x
+// and holds the cube at x -1.5), and the lowest 20% below y -2.8. The tower stands at the origin, cube i centred at
+// y i + 0.5; both players' slots are below it (y -3.6), so a carried cube always comes up from below. A cube's
+// detector (a trigger under its model) spans the board and, in height, from 0.85 below the cube's centre to 0.05
+// below it: a carried cube whose top reaches it lifts the tower from that cube, and the gap follows the cube up,
+// so that a cube carried to the middle of slot h (y h + 0.5) is inserted at index h, by the player's drag (the
+// tower has time to lift) and by the opponent's carry (its last trigger step sees the cube a frame short).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,11 +39,8 @@ public static partial class Scenes
 
     public static void BuildGameScene()
     {
-        SceneKit.Essentials(new Vector3(0f, 3f, -10f), 8f).gameObject.AddComponent<CameraController>();
-        GameObject canvas = SceneKit.Canvas("GameCanvas");
-        canvas.transform.position = new Vector3(0f, 3f, 0f);
-        Transform ui = canvas.transform;
-        GameScenePanelManager panels = canvas.AddComponent<GameScenePanelManager>();
+        Transform ui = MatchCanvas("GameCanvas");
+        GameScenePanelManager panels = ui.gameObject.AddComponent<GameScenePanelManager>();
 
         // Made before the players, whose Awake hands their names to it.
         GameObject vsObject = Panel("VsPanel", ui, 0f);
@@ -59,21 +58,21 @@ public static partial class Scenes
         panels.VsPanel = vsObject;
 
         Transform hud = match.gamePanel.transform;
-        match.player.nameUnderline = SceneKit.Label("PlayerNameUnderline", hud, "", -300f, 715f);
-        match.opponent.nameTextUnderline = SceneKit.Label("OpponentNameUnderline", hud, "", 300f, 715f);
-        match.score.playerScoreUnderline = SceneKit.Label("PlayerScoreUnderline", hud, "", -300f, 645f);
-        match.score.aiScoreUnderline = SceneKit.Label("OpponentScoreUnderline", hud, "", 300f, 645f);
-        match.cubes.cubeHeightUnderline = SceneKit.Label("TowerHeightUnderline", hud, "", 0f, 715f);
-        game.beamIMG = SceneKit.Picture("Beam", hud, 0f, -700f);
-        game.timerText = SceneKit.Label("TurnCountdown", hud, "10", -650f, 400f);
+        match.player.nameUnderline = SceneKit.Label("PlayerNameUnderline", hud, "", -180f, 455f);
+        match.opponent.nameTextUnderline = SceneKit.Label("OpponentNameUnderline", hud, "", 180f, 455f);
+        match.score.playerScoreUnderline = SceneKit.Label("PlayerScoreUnderline", hud, "", -180f, 405f);
+        match.score.aiScoreUnderline = SceneKit.Label("OpponentScoreUnderline", hud, "", 180f, 405f);
+        match.cubes.cubeHeightUnderline = SceneKit.Label("TowerHeightUnderline", hud, "", 0f, 455f);
+        game.beamIMG = SceneKit.Picture("Beam", hud, 0f, -420f);
+        game.timerText = SceneKit.Label("TurnCountdown", hud, "10", -250f, 300f);
         game.timerText.gameObject.SetActive(false);
-        game.clockImg = SceneKit.Picture("Clock", hud, -650f, 400f);
+        game.clockImg = SceneKit.Picture("Clock", hud, -250f, 300f);
         game.clockImg.gameObject.SetActive(false);
         game.redColor = ColorConverter.RGBToFloat(223, 98, 117);
-        SceneKit.Label("GameTimer", hud, "", 0f, 780f).gameObject.AddComponent<GameTimerScript>();
-        GameObject gameCoin = SceneKit.Picture("GameCoin", hud, 380f, 600f).gameObject;
+        SceneKit.Label("GameTimer", hud, "", 0f, 490f).gameObject.AddComponent<GameTimerScript>();
+        GameObject gameCoin = SceneKit.Picture("GameCoin", hud, 250f, 360f).gameObject;
 
-        CurrencyTextManager currency = SceneKit.CurrencyCounter(ui, 0f, 600f);
+        CurrencyTextManager currency = SceneKit.CurrencyCounter(ui, 0f, 360f);
         game.currencyText = currency.gameObject;
         FlyCoinsScript flyCoins = SceneKit.FlyCoins(ui);
         flyCoins.target.transform.position = SceneKit.CoinIcon(currency).transform.position;
@@ -81,18 +80,18 @@ public static partial class Scenes
         GameObject wagerObject = Panel("WagerPanel", ui, 0f);
         WagerSystem wager = wagerObject.AddComponent<WagerSystem>();
         Transform wagerPanel = wagerObject.transform;
-        wager.titleObj = SceneKit.Label("WagerTitle", wagerPanel, "Place your bet", 0f, 300f).gameObject;
+        wager.titleObj = SceneKit.Label("WagerTitle", wagerPanel, "Place your bet", 0f, 250f).gameObject;
         wager.chestImage = SceneKit.Picture("Chest", wagerPanel, 0f, 120f);
         wager.chestSprites = new Sprite[] { SceneKit.BlankSprite("chest_10"), SceneKit.BlankSprite("chest_20"), SceneKit.BlankSprite("chest_30"), SceneKit.BlankSprite("chest_50") };
-        wager.sparkle = SceneKit.Picture("Sparkle", wagerPanel, 0f, 200f).gameObject;
-        wager.valueText = SceneKit.Label("WagerValue", wagerPanel, "", 0f, -20f);
-        wager.max = SceneKit.Picture("MaxLabel", wagerPanel, 150f, -95f).gameObject;
-        wager.upButton = SceneKit.PushButton("WagerUp", wagerPanel, () => wager.DecreaseIncrease(1), 150f, -20f);
-        wager.downButton = SceneKit.PushButton("WagerDown", wagerPanel, () => wager.DecreaseIncrease(-1), -150f, -20f);
-        wager.maxButton = SceneKit.PushButton("WagerMax", wagerPanel, wager.setWagerToMax, 150f, -150f);
+        wager.sparkle = SceneKit.Picture("Sparkle", wagerPanel, 0f, 180f).gameObject;
+        wager.valueText = SceneKit.Label("WagerValue", wagerPanel, "", 0f, 0f);
+        wager.max = SceneKit.Picture("MaxLabel", wagerPanel, 120f, -95f).gameObject;
+        wager.upButton = SceneKit.PushButton("WagerUp", wagerPanel, () => wager.DecreaseIncrease(1), 120f, 0f);
+        wager.downButton = SceneKit.PushButton("WagerDown", wagerPanel, () => wager.DecreaseIncrease(-1), -120f, 0f);
+        wager.maxButton = SceneKit.PushButton("WagerMax", wagerPanel, wager.setWagerToMax, 200f, -200f);
         SceneKit.PushButton("WagerOk", wagerPanel, wager.Ok, 0f, -250f);
         SceneKit.PushButton("WagerCancel", wagerPanel, wager.Cancel, 0f, -350f);
-        wager.handObj = SceneKit.Picture("WagerHand", wagerPanel, 150f, -60f).gameObject;
+        wager.handObj = SceneKit.Picture("WagerHand", wagerPanel, 120f, -40f).gameObject;
         wager.handObj.SetActive(false);
 
         GameObject endObject = Panel("EndGamePanel", ui, 600f);
@@ -105,29 +104,29 @@ public static partial class Scenes
         end.loseWinSprites = new Sprite[] { SceneKit.BlankSprite("you_lose"), SceneKit.BlankSprite("you_win"), SceneKit.BlankSprite("draw") };
         end.spark = SceneKit.Picture("EndSpark", endPanel, 0f, 420f).gameObject;
         end.spark.SetActive(false);
-        end.playerNameText = SceneKit.Label("EndPlayerName", endPanel, "", -200f, 220f);
-        end.opponentNameText = SceneKit.Label("EndOpponentName", endPanel, "", 200f, 220f);
-        end.playerScoreText = SceneKit.Label("EndPlayerScore", endPanel, "", -200f, 160f);
-        end.opponentScoreText = SceneKit.Label("EndOpponentScore", endPanel, "", 200f, 160f);
-        end.BetValueText = SceneKit.Label("Bet", endPanel, "", 0f, 80f);
-        end.BonusValueText = SceneKit.Label("Bonus", endPanel, "", 0f, 30f);
-        end.coinImage = SceneKit.Picture("EndCoin", endPanel, -60f, -40f).gameObject;
-        end.coinsText = SceneKit.Label("EndCoins", endPanel, "", 0f, -40f);
+        end.playerNameText = SceneKit.Label("EndPlayerName", endPanel, "", -150f, 250f);
+        end.opponentNameText = SceneKit.Label("EndOpponentName", endPanel, "", 150f, 250f);
+        end.playerScoreText = SceneKit.Label("EndPlayerScore", endPanel, "", -150f, 200f);
+        end.opponentScoreText = SceneKit.Label("EndOpponentScore", endPanel, "", 150f, 200f);
+        end.BetValueText = SceneKit.Label("Bet", endPanel, "", 0f, 130f);
+        end.BonusValueText = SceneKit.Label("Bonus", endPanel, "", 0f, 80f);
+        end.coinImage = SceneKit.Picture("EndCoin", endPanel, -60f, 20f).gameObject;
+        end.coinsText = SceneKit.Label("EndCoins", endPanel, "", 0f, 20f);
         end.coinsFrom = end.BetValueText.gameObject;
-        end.triviaText = SceneKit.Label("Trivia", endPanel, "", 0f, -120f);
+        end.triviaText = SceneKit.Label("Trivia", endPanel, "", 0f, -60f);
         end.duration = 1f;
-        end.videoButton = SceneKit.PushButton("VideoButton", endPanel, end.PressVideoWatch, 0f, -220f).gameObject;
+        end.videoButton = SceneKit.PushButton("VideoButton", endPanel, end.PressVideoWatch, 0f, -180f).gameObject;
         SceneKit.Label("VideoAmount", end.videoButton.transform, "");
-        Button gatchaButton = SceneKit.PushButton("EndGatcha", endPanel, end.GoShop, 200f, -320f);
+        Button gatchaButton = SceneKit.PushButton("EndGatcha", endPanel, end.GoShop, 150f, -300f);
         SceneKit.Picture("EndGatchaGlow", gatchaButton.transform).gameObject.SetActive(false);
         end.gatchaButton = gatchaButton.gameObject;
-        SceneKit.PushButton("Home", endPanel, end.GoHome, -200f, -320f);
-        SceneKit.PushButton("Replay", endPanel, end.Replay, 0f, -320f);
+        SceneKit.PushButton("Home", endPanel, end.GoHome, -150f, -300f);
+        SceneKit.PushButton("Replay", endPanel, end.Replay, 0f, -300f);
         end.gameCoin = gameCoin;
         flyCoins.origin.transform.position = end.BetValueText.transform.position;
         RewardFeedback reward = endObject.AddComponent<RewardFeedback>();
-        reward.rewardTextPrefab = FloatingText("RewardText");
-        reward.rewardFeedbackSpawns = new Transform[] { SceneKit.Node("RewardSpawn", endPanel, 0f, -160f).transform };
+        reward.rewardTextPrefab = FloatingText("RewardFeedbackText");
+        reward.rewardFeedbackSpawns = new Transform[] { SceneKit.Node("RewardSpawn", endPanel, 0f, -120f).transform };
 
         GameObject notEnoughCoins = SceneKit.Prefab("NotEnoughCoins", warning =>
         {
@@ -140,11 +139,8 @@ public static partial class Scenes
 
     public static void BuildTutorial()
     {
-        SceneKit.Essentials(new Vector3(0f, 3f, -10f), 8f).gameObject.AddComponent<CameraController>();
-        GameObject canvas = SceneKit.Canvas("TutorialCanvas");
-        canvas.transform.position = new Vector3(0f, 3f, 0f);
-        Transform ui = canvas.transform;
-        GameScenePanelManager panels = canvas.AddComponent<GameScenePanelManager>();
+        Transform ui = MatchCanvas("TutorialCanvas");
+        GameScenePanelManager panels = ui.gameObject.AddComponent<GameScenePanelManager>();
 
         // Made before the players, whose Awake asks whether this is the tutorial.
         TutorialScript tutorial = SceneKit.Node("Tutorial", ui).AddComponent<TutorialScript>();
@@ -195,13 +191,24 @@ public static partial class Scenes
         SceneKit.OutOfCoinsPanel(ui);
     }
 
+    // The camera and the root of the UI: 0.026 world units per UI unit, so that the view is 1000 UI units tall and the
+    // panels the scripts move to y 550-700 are out of it.
+    static Transform MatchCanvas(string name)
+    {
+        SceneKit.Essentials(new Vector3(0f, 5f, -10f), 13f).gameObject.AddComponent<CameraController>();
+        GameObject canvas = SceneKit.Canvas(name);
+        canvas.transform.position = new Vector3(0f, 5f, 0f);
+        canvas.transform.localScale = new Vector3(0.026f, 0.026f, 0.026f);
+        return canvas.transform;
+    }
+
     // The board and the panels of a match: camera, drag plane, tower, both players, scores, feedback, exit panel.
     static Match Board(Transform ui, bool tutorial)
     {
         LayerMask.AddLayer("DragPlane", DragPlaneLayer);
         Match match = new Match();
 
-        GameObject dragPlane = SceneKit.Node("DragPlane", null, 0f, 3f);
+        GameObject dragPlane = SceneKit.Node("DragPlane", null, 0f, 5f);
         dragPlane.layer = DragPlaneLayer;
         dragPlane.AddComponent<BoxCollider>().size = new Vector3(40f, 40f, 0.2f);
 
@@ -217,19 +224,19 @@ public static partial class Scenes
 
         match.gamePanel = Panel("GamePanel", ui, 0f);
         Transform hud = match.gamePanel.transform;
-        match.playerName = SceneKit.Label("PlayerName", hud, "", -300f, 720f);
-        match.opponentName = SceneKit.Label("OpponentName", hud, "", 300f, 720f);
-        cubes.cubeHeightText = SceneKit.Label("TowerHeight", hud, "", 0f, 720f);
+        match.playerName = SceneKit.Label("PlayerName", hud, "", -180f, 460f);
+        match.opponentName = SceneKit.Label("OpponentName", hud, "", 180f, 460f);
+        cubes.cubeHeightText = SceneKit.Label("TowerHeight", hud, "", 0f, 460f);
 
         match.score = SceneKit.Node("ScoreManager", ui).AddComponent<ScoreManager>();
-        match.score.scoreTexts = new Text[] { SceneKit.Label("PlayerScore", hud, "", -300f, 650f), SceneKit.Label("OpponentScore", hud, "", 300f, 650f) };
-        match.score.whichPlayerWonText = SceneKit.Label("WhoWon", hud, "", 0f, 300f);
-        match.score.victoryPS = SceneKit.Node("VictoryParticles", hud, 0f, 300f);
+        match.score.scoreTexts = new Text[] { SceneKit.Label("PlayerScore", hud, "", -180f, 410f), SceneKit.Label("OpponentScore", hud, "", 180f, 410f) };
+        match.score.whichPlayerWonText = SceneKit.Label("WhoWon", hud, "", 0f, 250f);
+        match.score.victoryPS = SceneKit.Node("VictoryParticles", hud, 0f, 250f);
         match.score.victoryPS.SetActive(false);
 
         FeedbackScript feedback = SceneKit.Node("Feedback", ui).AddComponent<FeedbackScript>();
-        feedback.playerFeedbackSpawn = SceneKit.Node("PlayerFeedbackSpawn", feedback.transform, -300f, 550f).transform;
-        feedback.opponentFeedbackSpawn = SceneKit.Node("OpponentFeedbackSpawn", feedback.transform, 300f, 550f).transform;
+        feedback.playerFeedbackSpawn = SceneKit.Node("PlayerFeedbackSpawn", feedback.transform, -180f, 380f).transform;
+        feedback.opponentFeedbackSpawn = SceneKit.Node("OpponentFeedbackSpawn", feedback.transform, 180f, 380f).transform;
         feedback.playerTextPrefab = FloatingText("PlayerFeedbackText");
         feedback.opponentTextPrefab = FloatingText("OpponentFeedbackText");
         string[] popUps = { "Nice", "Great", "Awesome" };
@@ -243,7 +250,7 @@ public static partial class Scenes
         player.layer = 1 << DragPlaneLayer;
         player.inventoryParents = Slots("Player", -2.25f);
         player.nameText = match.playerName;
-        player.randomizeButton = SceneKit.PushButton("Randomize", hud, player.BuySuperCube, 0f, -700f);
+        player.randomizeButton = SceneKit.PushButton("Randomize", hud, player.BuySuperCube, 0f, -420f);
         player.priceArr = new Sprite[] { SceneKit.BlankSprite("buy_8"), SceneKit.BlankSprite("buy_16"), SceneKit.BlankSprite("buy_32"), SceneKit.BlankSprite("buy_64") };
         player.randomizeButton.image.sprite = player.priceArr[0];
         player.maxSprite = SceneKit.BlankSprite("buy_max");
@@ -263,7 +270,7 @@ public static partial class Scenes
 
         match.game = SceneKit.Node("GameManager", null).AddComponent<GameManager>();
         match.game.cubeTower = cubes.gameObject;
-        match.game.exitButton = SceneKit.PushButton("ExitButton", hud, match.game.Exit, 400f, 780f).gameObject;
+        match.game.exitButton = SceneKit.PushButton("ExitButton", hud, match.game.Exit, 250f, 480f).gameObject;
 
         GameObject exitObject = Panel("ExitPanel", ui, 600f);
         ExitScript exit = exitObject.AddComponent<ExitScript>();
@@ -287,8 +294,8 @@ public static partial class Scenes
         detector.layer = LayerMask.NameToLayer("Ignore Raycast");
         BoxCollider box = detector.AddComponent<BoxCollider>();
         box.isTrigger = true;
-        box.center = new Vector3(0f, -0.5f, 0f);
-        box.size = new Vector3(8f, 1f, 4f);
+        box.center = new Vector3(0f, -0.45f, 0f);
+        box.size = new Vector3(8f, 0.8f, 4f);
         detector.AddComponent<CubeHeightDetector>();
         script.model = model.transform;
         script.detector = detector.transform;

@@ -28,8 +28,9 @@ public static partial class Scenes
         GameObject clouds = SceneKit.Node("Clouds", ui, 0f, 300f);
         string[] cloudNames = { "BackCloud1", "BackCloud2", "MiddleCloud", "FrontCloud1", "FrontCloud2", "FrontCloud3" };
         float[] cloudX = { -150f, 120f, 0f, -200f, 250f, 80f };
+        float[] cloudY = { 80f, 60f, 30f, 0f, -10f, -30f };
         for (int i = 0; i < cloudNames.Length; i++)
-            SceneKit.Picture(cloudNames[i], clouds.transform, cloudX[i], 40f * (2 - i / 2)).sprite = SceneKit.BlankSprite("cloud");
+            SceneKit.Picture(cloudNames[i], clouds.transform, cloudX[i], cloudY[i]).sprite = SceneKit.BlankSprite("cloud");
         clouds.AddComponent<CloudAnimation>().speeds = new List<float> { 0f, 0f, 0f, 0f, 0f, 0f };
 
         CurrencyTextManager currency = SceneKit.CurrencyCounter(ui, 0f, 440f);
@@ -58,9 +59,10 @@ public static partial class Scenes
         soundOff.gameObject.SetActive(false);
         menu.soundButtons = new GameObject[] { soundOff.gameObject, soundOn.gameObject };
 
-        SceneKit.PushButton("CogWheel", ui, menu.ClickCogWheel, 200f, -440f);
-        menu.FacebookButton = SceneKit.PushButton("StudioPage", ui, menu.GoToCyveTra, 200f, -0.8f);
-        menu.SoundButton = SceneKit.PushButton("Sound", ui, menu.ToggleSound, 200f, -0.8f);
+        // The drawer's buttons sit under the cog wheel and slide up out of it.
+        Button cogWheel = SceneKit.PushButton("CogWheel", ui, menu.ClickCogWheel, 200f, -440f);
+        menu.FacebookButton = SceneKit.PushButton("StudioPage", cogWheel.transform, menu.GoToCyveTra, 0f, -0.8f);
+        menu.SoundButton = SceneKit.PushButton("Sound", cogWheel.transform, menu.ToggleSound, 0f, -0.8f);
         foreach (Button drawerButton in new Button[] { menu.FacebookButton, menu.SoundButton })
         {
             drawerButton.interactable = false;
@@ -76,26 +78,26 @@ public static partial class Scenes
         SceneKit.PushButton("GiveReward", ui, () => menu.GiveReward(1000), 0f, 300f);
         SceneKit.PushButton("ResetPlayerPrefs", ui, menu.ResetPlayerPrefs, 200f, 300f);
 
-        menu.rewardCoinsPanel = RewardPanel(ui, "RewardCoins", "double_free_coins", "WatchCoinsVideo", "Double free coins", 200f);
-        menu.rewardSuperPanel = RewardPanel(ui, "RewardSupercubes", "free_supercube", "WatchSupercubeVideo", "Free supercube", 200f);
+        menu.rewardCoinsPanel = RewardPanel(ui, "RewardCoins", "double_free_coins", "WatchCoinsVideo", "Double free coins", -150f);
+        menu.rewardSuperPanel = RewardPanel(ui, "RewardSupercubes", "free_supercube", "WatchSupercubeVideo", "Free supercube", 150f);
 
-        GameObject numCubes = SceneKit.Node("NumCubes", ui, 0f, -500f);
+        GameObject numCubes = SceneKit.Node("NumCubes", ui, 0f, -450f);
         SceneKit.Label("NumCubesLabel", numCubes.transform, "");
         Slider slider = numCubes.AddComponent<Slider>();
         slider.minValue = 4f;
         slider.maxValue = 24f;
         SetNumCubesScript setNumCubes = numCubes.AddComponent<SetNumCubesScript>();
         slider.onValueChanged.AddListener(value => setNumCubes.UpdateText());
-        SceneKit.PushButton("NumCubesPlay", ui, setNumCubes.Play, 150f, -500f);
+        SceneKit.PushButton("NumCubesPlay", ui, setNumCubes.Play, 150f, -450f);
 
         menu.gatchaPanel = SceneKit.GatchaPanel(ui, gatchaButton, flyCoins, SceneKit.CoinIcon(currency), null).gameObject;
         SceneKit.OutOfCoinsPanel(ui);
     }
 
     // A free-reward panel: its button plays the rewarded video of its ad location once one is ready.
-    static GameObject RewardPanel(Transform parent, string name, string adLocation, string buttonName, string text, float y)
+    static GameObject RewardPanel(Transform parent, string name, string adLocation, string buttonName, string text, float x)
     {
-        GameObject panel = SceneKit.Node(name, parent, name == "RewardCoins" ? -150f : 150f, y);
+        GameObject panel = SceneKit.Node(name, parent, x, 200f);
         RewardUnlockScript reward = panel.AddComponent<RewardUnlockScript>();
         reward.adLocation = adLocation;
         reward.freeCoins = 25;
@@ -117,7 +119,7 @@ public static partial class Scenes
         GameObject backgroundShopPanel = BackgroundShop(ui);
 
         GameObject shopPanel = SceneKit.Node("ShopPanel", ui);
-        ShopScript shop = shopPanel.AddComponent<ShopScript>();
+        ShopScript shop = canvas.AddComponent<ShopScript>();
         shop.shopPanel = shopPanel;
         shop.cubeShopPanel = cubeShopPanel;
         shop.backgroundShopPanel = backgroundShopPanel;

@@ -88,7 +88,7 @@ public class WagerSystem : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKeyUp(KeyCode.Escape))
+		if (Input.GetKeyUp(KeyCode.Escape) && wagering)
 		{
 			if (Application.platform == RuntimePlatform.Android)
 			{

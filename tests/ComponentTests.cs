@@ -57,6 +57,14 @@ public class ComponentTests
     }
 
     [Fact]
+    public void TheGameTimerShowsMinutesAndSeconds()
+    {
+        Play.Start("MainMenu");
+        Play.Do("click Play", "wait 2");
+        Assert.Equal("0:02", Play.TextOf("GameTimer"));
+    }
+
+    [Fact]
     public void TheNameFieldFixesItsCaretOnTheFirstSelection()
     {
         Play.Start("MainMenu");

@@ -34,8 +34,9 @@ public class MenuTests
         Assert.Contains("Notification permissions requested", log);
         Assert.Null(GameObject.Find("GatchaGlow"));
         bool spark = MainMenuScript.instance.sparkGo.activeSelf;
-        Play.Do("wait 1.05", "click Shop", "click ShopHome");
+        Play.Do("wait 1.05");
         Assert.NotEqual(spark, MainMenuScript.instance.sparkGo.activeSelf);
+        Play.Do("click Shop", "click ShopHome");
         Assert.Equal(guest, PlayerPrefs.GetString("PlayerName"));
 
         Play.Start("MainMenu", coins: 200);

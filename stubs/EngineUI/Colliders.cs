@@ -88,7 +88,7 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
     }
 
-    // Each frame the physics stand-in puts the connected body at the joint's position.
+    // Each frame the physics stand-in puts the connected body (unless it is kinematic) at the joint's position.
     public class Joint : Component
     {
         public Rigidbody connectedBody;

@@ -98,7 +98,7 @@ namespace UnityEngine
         {
             foreach (Joint joint in Object.FindObjectsOfType<Joint>())
             {
-                if (joint.connectedBody != null)
+                if (joint.connectedBody != null && !joint.connectedBody.isKinematic)
                 {
                     joint.connectedBody.transform.position = joint.transform.position;
                 }
