@@ -40,7 +40,6 @@ public static partial class Scenes
     public static void BuildGameScene()
     {
         Transform ui = MatchCanvas("GameCanvas");
-        GameScenePanelManager panels = ui.gameObject.AddComponent<GameScenePanelManager>();
 
         // Made before the players, whose Awake hands their names to it.
         GameObject vsObject = Panel("VsPanel", ui, 0f);
@@ -51,11 +50,9 @@ public static partial class Scenes
         SceneKit.Label("VsOpponentName", vs.opponentNamePanel.transform, "");
         SceneKit.Label("Versus", vsObject.transform, "VS");
 
-        Match match = Board(ui, false);
+        Match match = Board(ui);
         GameManager game = match.game;
         vs.gamePanel = match.gamePanel;
-        panels.GamePanel = match.gamePanel;
-        panels.VsPanel = vsObject;
 
         Transform hud = match.gamePanel.transform;
         match.player.nameUnderline = SceneKit.Label("PlayerNameUnderline", hud, "", -180f, 455f);
@@ -96,7 +93,6 @@ public static partial class Scenes
 
         GameObject endObject = Panel("EndGamePanel", ui, 600f);
         EndGamePanelScript end = endObject.AddComponent<EndGamePanelScript>();
-        panels.EndGamePanel = endObject;
         Transform endPanel = endObject.transform;
         end.endBeam = SceneKit.Picture("EndBeam", endPanel, 0f, 350f);
         end.endBeam.gameObject.SetActive(false);
@@ -110,9 +106,7 @@ public static partial class Scenes
         end.opponentScoreText = SceneKit.Label("EndOpponentScore", endPanel, "", 150f, 200f);
         end.BetValueText = SceneKit.Label("Bet", endPanel, "", 0f, 130f);
         end.BonusValueText = SceneKit.Label("Bonus", endPanel, "", 0f, 80f);
-        end.coinImage = SceneKit.Picture("EndCoin", endPanel, -60f, 20f).gameObject;
         end.coinsText = SceneKit.Label("EndCoins", endPanel, "", 0f, 20f);
-        end.coinsFrom = end.BetValueText.gameObject;
         end.triviaText = SceneKit.Label("Trivia", endPanel, "", 0f, -60f);
         end.duration = 1f;
         end.videoButton = SceneKit.PushButton("VideoButton", endPanel, end.PressVideoWatch, 0f, -180f).gameObject;
@@ -140,19 +134,16 @@ public static partial class Scenes
     public static void BuildTutorial()
     {
         Transform ui = MatchCanvas("TutorialCanvas");
-        GameScenePanelManager panels = ui.gameObject.AddComponent<GameScenePanelManager>();
 
         // Made before the players, whose Awake asks whether this is the tutorial.
         TutorialScript tutorial = SceneKit.Node("Tutorial", ui).AddComponent<TutorialScript>();
-        Match match = Board(ui, true);
-        panels.GamePanel = match.gamePanel;
+        Match match = Board(ui);
         tutorial.gamePanel = match.gamePanel;
         tutorial.playerNameText = match.playerName;
         tutorial.opponentNameText = match.opponentName;
         tutorial.superCubeButton = match.player.randomizeButton;
 
         GameObject vsObject = Panel("TutorialVsPanel", ui, 550f);
-        panels.VsPanel = vsObject;
         tutorial.vsPanel = vsObject;
         tutorial.vsPanelplayerNamePanel = SceneKit.Picture("VsPlayerNamePanel", vsObject.transform, -360f, 60f).gameObject;
         SceneKit.Label("VsPlayerName", tutorial.vsPanelplayerNamePanel.transform, "");
@@ -166,16 +157,13 @@ public static partial class Scenes
         tutorial.doneImage = Step(ui, "DoneImage", "Tutorial done!", null);
         SceneKit.PushButton("PlayGame", tutorial.doneImage.transform, tutorial.PlayActualGame, 100f, -100f);
         SceneKit.PushButton("GoHome", tutorial.doneImage.transform, tutorial.GoHome, -100f, -100f);
-        tutorial.superCubePanel = SceneKit.Node("SuperCubePanel", ui, 0f, 550f);
-        tutorial.superCubeImage = SceneKit.Picture("SuperCubeImage", tutorial.superCubePanel.transform).gameObject;
-        SceneKit.PushButton("SkipSuperCube", tutorial.superCubePanel.transform, tutorial.SkipSuperTut, 0f, -100f);
+        SceneKit.PushButton("SkipSuperCube", tutorial.getCubeImage.transform, tutorial.SkipSuperTut, 0f, -100f);
 
         tutorial.niceImage = SceneKit.Picture("NiceImage", ui, 0f, 200f).gameObject;
         tutorial.welldoneImage = SceneKit.Picture("WellDoneImage", ui, 0f, 200f).gameObject;
         tutorial.HandImage = SceneKit.Picture("HandImage", ui, 250f, -200f).gameObject;
         tutorial.handSprites = new Sprite[] { SceneKit.BlankSprite("hand"), SceneKit.BlankSprite("hand_tap") };
         tutorial.TapIndicator = SceneKit.Picture("TapIndicator", tutorial.HandImage.transform).gameObject;
-        tutorial.arrowImage = SceneKit.Picture("ArrowImage", ui, 0f, -300f).gameObject;
         tutorial.buy16Sprite = SceneKit.BlankSprite("buy_16");
 
         tutorial.promptPanel = SceneKit.Node("PromptPanel", ui);
@@ -203,7 +191,7 @@ public static partial class Scenes
     }
 
     // The board and the panels of a match: camera, drag plane, tower, both players, scores, feedback, exit panel.
-    static Match Board(Transform ui, bool tutorial)
+    static Match Board(Transform ui)
     {
         LayerMask.AddLayer("DragPlane", DragPlaneLayer);
         Match match = new Match();
@@ -269,7 +257,6 @@ public static partial class Scenes
         opponent.namesFile = Resources.LoadAll<TextAsset>("Usernames")[0];
 
         match.game = SceneKit.Node("GameManager", null).AddComponent<GameManager>();
-        match.game.cubeTower = cubes.gameObject;
         match.game.exitButton = SceneKit.PushButton("ExitButton", hud, match.game.Exit, 250f, 480f).gameObject;
 
         GameObject exitObject = Panel("ExitPanel", ui, 600f);
@@ -277,7 +264,9 @@ public static partial class Scenes
         SceneKit.Label("ExitQuestion", exitObject.transform, "Leave the match? Your bet is lost.", 0f, 100f);
         SceneKit.PushButton("ExitOk", exitObject.transform, exit.Ok, -100f, -100f);
         SceneKit.PushButton("ExitCancel", exitObject.transform, exit.Cancel, 100f, -100f);
-        ui.GetComponent<GameScenePanelManager>().ExitPanel = exitObject;
+        GameScenePanelManager panels = ui.gameObject.AddComponent<GameScenePanelManager>();
+        panels.GamePanel = match.gamePanel;
+        panels.ExitPanel = exitObject;
         return match;
     }
 

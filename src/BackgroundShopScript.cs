@@ -280,7 +280,7 @@ public class BackgroundShopScript : MonoBehaviour
 
 	/// <summary>
 	/// Steps one slot every 0.05 s until Update reports the target as centred. Direction comes from
-	/// which half the target lies in. A target exactly at Count / 2 causes no movement.
+	/// which half the target lies in.
 	/// </summary>
 	IEnumerator GoToCurrentActiveSkinCo () {
 
@@ -299,7 +299,7 @@ public class BackgroundShopScript : MonoBehaviour
 
 					} while(curImageNum != tempNum);
 
-			} else if (tempNum < allSkinPlaceholders.Count / 2) {
+			} else {
 
 				do {
 

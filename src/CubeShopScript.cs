@@ -264,7 +264,7 @@ public class CubeShopScript : MonoBehaviour
                     yield return new WaitForSeconds(0.05f);
                 } while (curImageNum != tempNum);
             }
-            else  if(tempNum < allSkinPlaceholders.Count/2 )
+            else
             {
                 do
                 {

@@ -242,12 +242,10 @@ public class CurrencyManager : MonoBehaviour
     {
         if (num == 0)
         {
-            totalLoss++;
             PlayerPrefs.SetInt("TotalLoss", totalLoss);
         }
         else
         {
-            totalWins++;
             PlayerPrefs.SetInt("TotalWins", totalWins);
         }
     }

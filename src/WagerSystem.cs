@@ -301,6 +301,10 @@ public class WagerSystem : MonoBehaviour {
 			valueText.text = wagerVisualValues[wagerIndex].ToString("00");
 			chestImage.sprite = chestSprites[wagerIndex];
 		}
+		else
+		{
+			CurrencyManager.instance.AddRemoveCurrency(-totalWager);
+		}
 
 	}
 

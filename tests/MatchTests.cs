@@ -33,10 +33,10 @@ public class MatchTests
         return CubeManager.instance.gameCubesList.Where(cube => cube.tag != "TopCube").Select(cube => Cube(cube).matInd).ToArray();
     }
 
-    // Drags the player's cube in that slot to the middle of the tower's slot at that height and lets it go.
-    static string Drop(int slot, int height)
+    // Drags the player's cube in slot 1 to the middle of the tower's slot at that height and lets it go.
+    static string Drop(int height)
     {
-        return Play.Do(string.Format(CultureInfo.InvariantCulture, "drag {0} -3.6 -1.5 {1}", slot == 0 ? -3f : -1.5f, height + 0.5f));
+        return Play.Do(string.Format(CultureInfo.InvariantCulture, "drag -1.5 -3.6 -1.5 {0}", height + 0.5f));
     }
 
     static GameObject SlotCube(int slot) { return PlayerController.instance.inventoryParents[slot].GetChild(0).gameObject; }
@@ -72,6 +72,7 @@ public class MatchTests
     [InlineData(100, new[] { "10", "20", "30", "50", "50" }, 50, "50")]
     [InlineData(45, new[] { "10", "20", "30", "30" }, 15, "30")]
     [InlineData(25, new[] { "10", "20", "20" }, 5, "20")]
+    [InlineData(15, new[] { "10", "10" }, 5, "10")]
     public void WagerStepsAsTheBalanceAllowsAndMaxStakesTheMost(int coins, string[] steps, int left, string max)
     {
         Play.Start("GameScene", coins: coins);
@@ -113,7 +114,6 @@ public class MatchTests
         Arrange(new[] { 0, 2, 4, 1, 3, 0, 2, 4 }, new[] { 0, 2 });
         GameObject cube = SlotCube(1);
         Camera camera = Camera.main;
-        EngineHost.SetMouse(camera.WorldToScreenPoint(new Vector3(-1.5f, -3.6f, 0f)), true);
         for (int i = 0; i <= 30; i++)
         {
             EngineHost.SetMouse(camera.WorldToScreenPoint(new Vector3(-1.5f, -3.6f + 7.1f * i / 30f, 0f)), true);
@@ -144,8 +144,9 @@ public class MatchTests
     public void SplitsScoreWithFeedbackAndCountTheSplits()
     {
         Arrange(new[] { 3, 1, 4, 2, 0, 3 }, new[] { 2, 0 });
-        Drop(1, 1);
+        Drop(1);
         string shown = Play.Do("wait 2", "show");
+        Assert.Equal(new[] { 2, 0, 3 }, Tower());
         Assert.Contains("text PlayerFeedbackText(Clone): +1", shown);
         Assert.Matches("image (Nice|Great|Awesome)PopUp\\(Clone\\)", shown);
         Assert.Equal("02", Play.TextOf("PlayerScore"));
@@ -156,20 +157,19 @@ public class MatchTests
         Assert.Equal(2, PlayerPrefs.GetInt("LongestCombo"));
     }
 
-    // Neighbours in colour order (n below n + 1, 4 below 0) split: a pair for 1, a cube between both for 3, and
-    // new pairs that meet split on.
+    // Neighbours in colour order (n below n + 1, 4 below 0) split: a pair for 1, a cube between both for 3 (the chain
+    // of new pairs that meet is in SplitsScoreWithFeedbackAndCountTheSplits).
     [Theory]
     [InlineData(new[] { 2, 1, 0, 3 }, 0, 1, new[] { 2, 0, 3 }, 1)]        // pair with the cube above
     [InlineData(new[] { 1, 2, 0, 4 }, 3, 2, new[] { 1, 0, 4 }, 1)]        // pair with the cube below
     [InlineData(new[] { 1, 0, 3, 1 }, 4, 1, new[] { 1, 3, 1 }, 1)]        // 4 below 0
     [InlineData(new[] { 0, 4, 2, 1 }, 0, 2, new[] { 0, 2, 1 }, 1)]        // 0 above 4
     [InlineData(new[] { 1, 3, 0, 2 }, 2, 1, new[] { 0, 2 }, 3)]           // between both neighbours
-    [InlineData(new[] { 3, 1, 4, 2, 0, 3 }, 0, 1, new[] { 2, 0, 3 }, 2)]  // the pair's neighbours meet: a chain
     [InlineData(new[] { 2, 0, 2, 4, 1 }, 3, 2, new[] { 2, 0, 3, 2, 4, 1 }, 0)] // no neighbour in order: no split
     public void NeighboursInColourOrderSplit(int[] tower, int colour, int height, int[] left, int score)
     {
         Arrange(tower, new[] { 0, colour });
-        Drop(1, height);
+        Drop(height);
         Play.Do("wait 2.5");
         Assert.Equal(left, Tower());
         Assert.Equal(score, ScoreManager.instance.scores[0]);
@@ -187,7 +187,7 @@ public class MatchTests
         Arrange(tower, new[] { 0, 0 });
         Play.Do("click Randomize", "drag -1.5 -3.6 -1.5 -3.6");
         Assert.True(Cube(SlotCube(1)).super);
-        Drop(1, height);
+        Drop(height);
         Play.Do("wait 2.5");
         Assert.Equal(left, Tower());
         Assert.Equal(3, ScoreManager.instance.scores[0]);
@@ -258,10 +258,10 @@ public class MatchTests
         Assert.Equal(1, OpponentController.instance.inventoryParents[1].childCount);
     }
 
-    // The opponent takes the cube and spot between both neighbours, else next to one, else cube 0 at a low spot.
+    // The opponent takes the cube and spot between both neighbours, else next to one (as in
+    // OpponentCarriesItsCubeIntoTheTowerThenItIsThePlayersTurn), else its first cube to a low spot.
     [Theory]
     [InlineData(new[] { 2, 1, 3, 0, 4 }, new[] { 4, 2 }, new[] { 2, 0, 4 }, 3)]
-    [InlineData(new[] { 2, 0, 3, 1, 4, 2 }, new[] { 1, 3 }, new[] { 0, 3, 1, 4, 2 }, 1)]
     [InlineData(new[] { 0, 2, 0, 3, 0, 2 }, new[] { 0, 0 }, null, 0)]
     public void OpponentChoosesTheCubeThatConnectsBest(int[] tower, int[] opponent, int[] left, int score)
     {
@@ -319,7 +319,7 @@ public class MatchTests
     {
         Arrange(new[] { 1, 3 }, new[] { 0, 2 });
         ScoreManager.instance.scores = new[] { player, opponent };
-        Drop(1, 1);
+        Drop(1);
         Play.Do("wait 3");
         Assert.True(GameManager.instance.gameOver);
         Assert.Empty(Tower());
@@ -334,7 +334,7 @@ public class MatchTests
     {
         Arrange(new[] { 1 }, new[] { 0, 0 });
         Preloader.instance.gameNum = 2;
-        string log = Drop(1, 0) + Play.Do("wait 3");
+        string log = Drop(0) + Play.Do("wait 3");
         Assert.Contains("Score submitted: highscores 1", log);
         Assert.Contains("Score submitted: totalcubessplit 2", log);
         Assert.Contains("Achievement incremented: YOUR_ACHIEVEMENT_ID_1 +2", log);
@@ -345,6 +345,7 @@ public class MatchTests
         Assert.Equal(PlayerController.instance.nameText.text, Play.TextOf("EndPlayerName"));
         Assert.Equal("01", Play.TextOf("EndPlayerScore"));
         Assert.StartsWith("Did you know?", Play.TextOf("Trivia"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalWins"));
         Assert.Null(GameObject.Find("PlayerInventory"));
         Assert.Equal(1, PlayerPrefs.GetInt("hasRated"));
         Play.Do("click RATED");
@@ -355,7 +356,7 @@ public class MatchTests
     public void EndPanelVideoDoublesTheWinningsAndItsButtonsLeave()
     {
         Arrange(new[] { 1 }, new[] { 0, 0 });
-        Drop(1, 0);
+        Drop(0);
         Play.Do("wait 3");
         Assert.Equal(108, PlayerPrefs.GetInt("Coins"));
         Assert.Equal("18", Play.TextOf("VideoAmount"));
@@ -372,7 +373,7 @@ public class MatchTests
 
         Arrange(new[] { 1 }, new[] { 0, 0 });
         ScoreManager.instance.scores[1] = 5;
-        Drop(1, 0);
+        Drop(0);
         Play.Do("wait 3", "click VideoButton", "wait 0.2");
         Assert.Equal(91 + EndGamePanelScript.instance.refundAmount, PlayerPrefs.GetInt("Coins"));
         Assert.InRange(EndGamePanelScript.instance.refundAmount, 5, 10);

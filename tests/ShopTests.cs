@@ -60,10 +60,13 @@ public class ShopTests
         Play.Do("click Shop");
         Assert.Equal("Shop", EngineHost.ActiveSceneName);
         Assert.Null(GameObject.Find("CubeShopPanel"));
+        PlayerPrefs.SetInt("ActiveCube", 4);
+        PlayerPrefs.SetInt("ActiveBackground", 3);
         Play.Do("click CubeShop", "wait 1");
-        Assert.Equal("WAVY", Play.TextOf("CubeSkinName"));
+        Assert.Equal("MARBLE", Play.TextOf("CubeSkinName"));
+        Assert.Equal(4, PlayerPrefs.GetInt("ActiveCube"));
         Play.Do("click CubeShopBack", "click BackgroundShop", "wait 1");
-        Assert.Equal("DEFAULT", Play.TextOf("BackgroundName"));
+        Assert.Equal("OCEAN", Play.TextOf("BackgroundName"));
         Play.Do("click BackgroundShopBack", "click ShopHome");
         Assert.Equal("MainMenu", EngineHost.ActiveSceneName);
     }
