@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public enum LogType
     {
-        Error,
-        Warning,
         Log
     }
 

@@ -44,11 +44,6 @@ namespace UnityEngine
             return (T)Clone(original, null, false, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, false, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Clone(original, parent, false, false, Vector3.zero, Quaternion.identity);

@@ -113,7 +113,6 @@ namespace UnityEngine
 
         public Quaternion localRotation
         {
-            get { return Quaternion.Euler(localEulerAngles); }
             set { localEulerAngles = value.eulerAngles; }
         }
 

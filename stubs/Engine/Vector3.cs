@@ -26,8 +26,6 @@ namespace UnityEngine
         public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
-        public override bool Equals(object other) { return other is Vector3 && this == (Vector3)other; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
         public override string ToString() { return "(" + Format.Number(x) + ", " + Format.Number(y) + ", " + Format.Number(z) + ")"; }
     }
 

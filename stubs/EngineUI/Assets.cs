@@ -3,14 +3,6 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        public Material()
-        {
-        }
-
-        public Material(Material source)
-        {
-            name = source.name;
-        }
     }
 
     public class Sprite : Object
@@ -52,7 +44,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        public bool mute;
 
         public bool isPlaying { get; private set; }
 
@@ -64,10 +55,6 @@ namespace UnityEngine
         public void Stop()
         {
             isPlaying = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
         }
     }
 }

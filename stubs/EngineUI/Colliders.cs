@@ -97,8 +97,4 @@ namespace UnityEngine
     public class FixedJoint : Joint
     {
     }
-
-    public class SpringJoint : Joint
-    {
-    }
 }

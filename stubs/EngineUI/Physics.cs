@@ -20,11 +20,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
     }
 
     public struct LayerMask
@@ -32,11 +27,6 @@ namespace UnityEngine
         private static Dictionary<string, int> layers = new Dictionary<string, int> { { "Default", 0 }, { "Ignore Raycast", 2 }, { "Player", 8 } };
 
         public int value;
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
 
         public static implicit operator LayerMask(int intVal)
         {

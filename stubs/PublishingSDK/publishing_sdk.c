@@ -15,11 +15,8 @@ enum { MORE_FREE_GAMES_AVAILABLE = 1 };
 
 static Callback_void sdk_ready;
 static Callback_string_int ad_will_display;
-static Callback_string_int_int ad_will_not_display;
 static Callback_string_int ad_was_closed;
 static Callback_string ad_reward;
-static Callback_void banner_will_expand;
-static Callback_void banner_was_minimized;
 static Callback_string_int received_ad_available_status;
 static Callback_int more_free_games_status_changed;
 static Callback_int_string on_error;
@@ -29,11 +26,11 @@ static int ready;
 
 void PublishingSDK_Unity_Set_Callback_SDKReady(Callback_void callback) { sdk_ready = callback; }
 void PublishingSDK_Unity_Set_Callback_AdWillDisplay(Callback_string_int callback) { ad_will_display = callback; }
-void PublishingSDK_Unity_Set_Callback_AdWillNotDisplay(Callback_string_int_int callback) { ad_will_not_display = callback; }
+void PublishingSDK_Unity_Set_Callback_AdWillNotDisplay(Callback_string_int_int callback) { }
 void PublishingSDK_Unity_Set_Callback_AdWasClosed(Callback_string_int callback) { ad_was_closed = callback; }
 void PublishingSDK_Unity_Set_Callback_AdReward(Callback_string callback) { ad_reward = callback; }
-void PublishingSDK_Unity_Set_Callback_BannerWillExpand(Callback_void callback) { banner_will_expand = callback; }
-void PublishingSDK_Unity_Set_Callback_BannerWasMinimized(Callback_void callback) { banner_was_minimized = callback; }
+void PublishingSDK_Unity_Set_Callback_BannerWillExpand(Callback_void callback) { }
+void PublishingSDK_Unity_Set_Callback_BannerWasMinimized(Callback_void callback) { }
 void PublishingSDK_Unity_Set_Callback_ReceivedAdAvailableStatus(Callback_string_int callback) { received_ad_available_status = callback; }
 void PublishingSDK_Unity_Set_Callback_MoreFreeGamesStatusChanged(Callback_int callback) { more_free_games_status_changed = callback; }
 void PublishingSDK_Unity_Set_Callback_OnError(Callback_int_string callback) { on_error = callback; }

@@ -16,7 +16,7 @@ namespace DG.Tweening
             return ToFloat(target, duration, () => target.position.x, value => { Vector3 position = target.position; position.x = value; target.position = position; }, endValue);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return ToFloat(target, duration, () => target.position.y, value => { Vector3 position = target.position; position.y = value; target.position = position; }, endValue);
         }
