@@ -239,6 +239,7 @@ public static partial class Scenes
         player.inventoryParents = Slots("Player", -2.25f);
         player.nameText = match.playerName;
         player.randomizeButton = SceneKit.PushButton("Randomize", hud, player.BuySuperCube, 0f, -420f);
+        player.randomizeButton.interactable = false; // the wager and VS panels cover it until the player's first turn
         player.priceArr = new Sprite[] { SceneKit.BlankSprite("buy_8"), SceneKit.BlankSprite("buy_16"), SceneKit.BlankSprite("buy_32"), SceneKit.BlankSprite("buy_64") };
         player.randomizeButton.image.sprite = player.priceArr[0];
         player.maxSprite = SceneKit.BlankSprite("buy_max");

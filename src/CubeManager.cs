@@ -246,6 +246,7 @@ public class CubeManager : MonoBehaviour
             insertedCube.GetComponent<CubeScript>().model.gameObject.layer = LayerMask.NameToLayer("Default");
             insertedCube.transform.GetChild(0).DOScale(1, 0.4f);
             lifting = false;
+            DropGameCubes();
 
             insertedCube.transform.DOScale(1, 0.4f).OnComplete(() =>
             {

@@ -107,7 +107,7 @@ public class CurrencyManager : MonoBehaviour
 
     public void AddRemoveSuper(int amount)
     {
-        if (numSuper < 9)
+        if (numSuper < 9 || amount < 0)
         {
             numSuper += amount;
             PlayerPrefs.SetInt("SuperCubes", numSuper);

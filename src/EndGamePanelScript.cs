@@ -150,6 +150,7 @@ public class EndGamePanelScript : MonoBehaviour {
 
 		if (hasRated != 0) {
 			hasRated += 1;
+			PlayerPrefs.SetInt ("hasRated", hasRated);
 			if (hasRated >= 6 && loseWin == 1) {
 				ReviewReminder ();
 				Preloader.instance.ShowRatePopUp ();

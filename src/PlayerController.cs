@@ -649,6 +649,7 @@ public class PlayerController : MonoBehaviour
         {
             randomizeButton.image.overrideSprite = maxSprite;
             randomizeButton.interactable = false;
+            superBlocked = true;
         }
 
         if (ScoreManager.instance.firstSuperCube)

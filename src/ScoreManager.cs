@@ -193,7 +193,7 @@ public class ScoreManager : MonoBehaviour
 
                 PlayerController.instance.inventoryParents[0].transform.parent.DOScale(1, cubeScale);
 
-                if (TutorialScript.instance == null)
+                if (TutorialScript.instance == null && !PlayerController.instance.superBlocked)
                 {
                     PlayerController.instance.randomizeButton.interactable = true;
                 }

@@ -66,6 +66,7 @@ public class WagerSystem : MonoBehaviour {
         if (CurrencyManager.instance.GetNumCoins() > 9)
         {
         	CurrencyManager.instance.AddRemoveCurrency(-10);
+        	totalWager = 10;
         }
 		
 		DecreaseIncrease(1);
@@ -126,6 +127,7 @@ public class WagerSystem : MonoBehaviour {
 				CurrencyManager.instance.AddRemoveCurrency(currentValue);
 				totalWager -= currentValue;
 				downButton.interactable = false;
+				upButton.interactable = true;
 			}
 			else 
 			{
@@ -203,7 +205,6 @@ public class WagerSystem : MonoBehaviour {
 				{
 					upButton.interactable = true;
 					downButton.interactable = false;
-					totalWager = 10;
 				}
 			}
 			

@@ -47,6 +47,8 @@ public class MatchTests
         Play.Start("GameScene");
         Assert.Equal("10", Play.TextOf("WagerValue"));
         Assert.Equal("00090", Play.TextOf("Coins"));
+        Play.Do("click Randomize");
+        Assert.Equal(90, PlayerPrefs.GetInt("Coins"));
         Play.Do("click WagerUp", "click WagerUp", "click WagerDown", "click WagerOk");
         Assert.Equal(20, PlayerPrefs.GetInt("Wager"));
         Assert.Equal(80, PlayerPrefs.GetInt("Coins"));
@@ -57,6 +59,12 @@ public class MatchTests
         Play.Do("wait 0.6");
         Assert.Equal(0f, GameObject.Find("OutOfCoinsPanel").transform.localPosition.y);
         Assert.Equal(9, PlayerPrefs.GetInt("Coins"));
+        Play.Do("key Escape");
+        Assert.Equal(9, PlayerPrefs.GetInt("Coins"));
+
+        Play.Start("GameScene", coins: 10);
+        Play.Do("click WagerCancel");
+        Assert.Equal(10, PlayerPrefs.GetInt("Coins"));
 
         Play.Start("GameScene");
         Play.Do("click WagerUp", "click WagerCancel");
@@ -83,7 +91,9 @@ public class MatchTests
         }
         Assert.False(WagerSystem.instance.upButton.interactable);
         Assert.Equal(left, PlayerPrefs.GetInt("Coins"));
-        Play.Do("click WagerDown", "click WagerDown", "click WagerMax");
+        Play.Do("click WagerDown");
+        Assert.Equal(coins >= 20, WagerSystem.instance.upButton.interactable);
+        Play.Do("click WagerDown", "click WagerMax");
         Assert.Equal(max, Play.TextOf("WagerValue"));
         Assert.Equal(left, PlayerPrefs.GetInt("Coins"));
     }
@@ -104,7 +114,11 @@ public class MatchTests
         for (int i = 1; i < tower.Length; i++)
             Assert.DoesNotContain(tower[i], new[] { tower[i - 1], (tower[i - 1] + 1) % 5 });
         Assert.All(PlayerController.instance.inventoryParents.Concat(OpponentController.instance.inventoryParents), slot => Assert.Equal(1, slot.childCount));
-        Assert.Contains(GameManager.instance.turn, new[] { 0, 1 });
+        Play.Do("wait 0.3");
+        bool playerFirst = GameManager.instance.turn == 0;
+        Assert.Equal(playerFirst, PlayerController.instance.canDrag);
+        Assert.Equal(playerFirst, PlayerController.instance.randomizeButton.interactable);
+        Assert.Equal(playerFirst ? 1f : 0.5f, PlayerController.instance.inventoryParents[0].parent.localScale.x, 3);
         Assert.Equal(1, Preloader.instance.gameNum);
     }
 
@@ -172,6 +186,7 @@ public class MatchTests
         Drop(height);
         Play.Do("wait 2.5");
         Assert.Equal(left, Tower());
+        Assert.Equal("Tower: \n <size=60>" + left.Length + "</size> ", Play.TextOf("TowerHeight"));
         Assert.Equal(score, ScoreManager.instance.scores[0]);
         Assert.False(GameManager.instance.gameOver);
     }
@@ -210,7 +225,8 @@ public class MatchTests
         Assert.Equal(50f, SlotCube(1).transform.localScale.x);
     }
 
-    // Stored supercubes first, then 8, 16 and 32 coins, then max; too few coins flash the counter.
+    // Stored supercubes first (nine is the most stored), then 8, 16 and 32 coins, then max for the rest of the match;
+    // too few coins flash the counter.
     [Fact]
     public void SuperCubePricesDoubleUpToMax()
     {
@@ -221,12 +237,21 @@ public class MatchTests
         string[] sprites = { "buy_8", "buy_16", "buy_32", "buy_max" };
         for (int i = 0; i < 4; i++)
         {
-            player.BuySuperCube();
+            Play.Do("click Randomize", "drag -3 -3.6 -3 -3.6");
             Assert.Equal(0, CurrencyManager.instance.numSuper);
             Assert.Equal(coins[i], PlayerPrefs.GetInt("Coins"));
             Assert.Equal(sprites[i], player.randomizeButton.image.overrideSprite.name);
+            GameManager.instance.NextTurn();
+            OpponentController.instance.StopAllCoroutines();
+            GameManager.instance.NextTurn();
         }
         Assert.False(player.randomizeButton.interactable);
+
+        Arrange(new[] { 0, 2, 4, 1, 3 }, new[] { 0, 1 });
+        CurrencyManager.instance.AddRemoveSuper(9);
+        Play.Do("click Randomize");
+        Assert.Equal(8, PlayerPrefs.GetInt("SuperCubes"));
+        Assert.Equal(90, PlayerPrefs.GetInt("Coins"));
 
         Arrange(new[] { 0, 2, 4, 1, 3 }, new[] { 0, 1 }, coins: 15);
         Play.Do("click Randomize", "wait 0.2");
@@ -350,6 +375,12 @@ public class MatchTests
         Assert.Equal(1, PlayerPrefs.GetInt("hasRated"));
         Play.Do("click RATED");
         Assert.Equal(0, PlayerPrefs.GetInt("hasRated"));
+
+        Arrange(new[] { 1 }, new[] { 0, 0 });
+        EndGamePanelScript.instance.hasRated = 1;
+        Drop(0);
+        Play.Do("wait 3");
+        Assert.Equal(2, PlayerPrefs.GetInt("hasRated"));
     }
 
     [Fact]
