@@ -33,7 +33,7 @@ public class AudioManager : MonoBehaviour {
 
 	public void SetSoundState(int state){
 		soundState = (SoundStates)state;
-		PlayerPrefs.SetInt ("SoundState", state);
+		PlayerPrefs.SetInt ("SoundState", soundState == SoundStates.muted ? 0 : state);
 	}
 
 	public void PlayUIBackForward(int i){

@@ -69,6 +69,8 @@ public class CubeShopScript : MonoBehaviour
 
     public void ConfirmUnlockCube()
     {
+        unlockedSkinNums = PlayerPrefsX.GetIntArray("UnlockedCubeNums", defaultUnlockedNum, 1).ToList();
+        unlockedSkinNames = PlayerPrefsX.GetStringArray("UnlockedCubeNames", defaultUnlockedName, 1).ToList();
         unlockedSkinNums.Add(allSkinPlaceholders[curImageNum].GetComponent<ShopIdentifier>().skinNum);
         PlayerPrefsX.SetIntArray("UnlockedCubeNums", unlockedSkinNums.ToArray());
         unlockedSkinNames.Add(allSkinPlaceholders[curImageNum].GetComponent<ShopIdentifier>().skinName);
@@ -134,6 +136,8 @@ public class CubeShopScript : MonoBehaviour
 
     void CheckIfCubeUnlocked()
     {
+        unlockedSkinNums = PlayerPrefsX.GetIntArray("UnlockedCubeNums", defaultUnlockedNum, 1).ToList();
+        unlockedSkinNames = PlayerPrefsX.GetStringArray("UnlockedCubeNames", defaultUnlockedName, 1).ToList();
 
         for (int i = 0; i < unlockedSkinNames.Count; i++)
         {
@@ -209,6 +213,8 @@ public class CubeShopScript : MonoBehaviour
     IEnumerator UnlockRateSkin()
     {
         yield return new WaitForSeconds(3f);
+        unlockedSkinNums = PlayerPrefsX.GetIntArray("UnlockedCubeNums", defaultUnlockedNum, 1).ToList();
+        unlockedSkinNames = PlayerPrefsX.GetStringArray("UnlockedCubeNames", defaultUnlockedName, 1).ToList();
         unlockedSkinNums.Add(0);
         PlayerPrefsX.SetIntArray("UnlockedCubeNums", unlockedSkinNums.ToArray());
         unlockedSkinNames.Add("light");

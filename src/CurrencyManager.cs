@@ -292,6 +292,10 @@ public class CurrencyManager : MonoBehaviour
         {
             loading.transform.SetParent(MainMenuScript.instance.gameObject.transform);
         }
+        else if (ShopScript.instance != null)
+        {
+            loading.transform.SetParent(ShopScript.instance.gameObject.transform);
+        }
         else
         {
             loading.transform.SetParent(EndGamePanelScript.instance.gameObject.transform);

@@ -306,6 +306,8 @@ public class GatchaScript : MonoBehaviour
 
     public void TryUnlockSkin(int skinNum)
     {
+        unlockedSkinNums = PlayerPrefsX.GetIntArray("UnlockedCubeNums", defaultUnlockedNum, 1).ToList();
+        unlockedSkinNames = PlayerPrefsX.GetStringArray("UnlockedCubeNames", defaultUnlockedName, 1).ToList();
         if (!unlockedSkinNums.Contains(skinNum))
         {
             unlockedSkinNums.Add(skinNum);

@@ -309,6 +309,8 @@ public class Preloader : MonoBehaviour , IPublishingListener {
 		GameObject prefab = (GameObject) Instantiate (noNetworkPrefab, Vector3.zero, Quaternion.identity);
 		if (MainMenuScript.instance != null) {
 			prefab.transform.SetParent (MainMenuScript.instance.gameObject.transform);
+		} else if (ShopScript.instance != null) {
+			prefab.transform.SetParent (ShopScript.instance.gameObject.transform);
 		} else {
 			prefab.transform.SetParent (EndGamePanelScript.instance.gameObject.transform);
 

@@ -62,7 +62,7 @@ public class MenuTests
         Assert.Contains("OpenURL: https://www.facebook.com/ExampleStudioPage/", log);
         Assert.Equal(0, PlayerPrefs.GetInt("SoundState"));
         Play.Do("click SoundOn");
-        Assert.Equal(1, PlayerPrefs.GetInt("SoundState"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SoundState"));
         Play.Do("click SoundOff", "click CogWheel", "wait 0.2");
         Assert.Equal(3, PlayerPrefs.GetInt("SoundState"));
         Assert.Null(GameObject.Find("StudioPage"));
@@ -121,6 +121,12 @@ public class MenuTests
         AudioSource music = Assert.Single(CrossFader.Instance.GetComponents<AudioSource>());
         Assert.Same(track, music.clip);
         Assert.Equal(0.8f, music.volume, 3);
+
+        // A mute is kept by the next starts of the main menu.
+        Play.Do("click SoundOn", "click Shop", "click ShopHome", "click Shop", "click ShopHome");
+        effects.Stop();
+        Play.Do("click Leaderboard");
+        Assert.False(effects.isPlaying);
     }
 
     [Fact]

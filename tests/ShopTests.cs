@@ -1,4 +1,5 @@
 // The gatcha (J17, J18) and the shop (J19-J21), driven with the example's commands, and their rules on too few coins.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -35,6 +36,17 @@ public class ShopTests
         Play.Do("click GatchaStop", "click GatchaSpinAgain");
         Assert.Equal("00800", Play.TextOf("Coins"));
         Assert.NotNull(GameObject.Find("NoNetwork(Clone)"));
+
+        Play.Start("Shop", coins: 1000);
+        EndGamePanelScript.instance = null; // as in a run that has had no match yet
+        string log = Play.Do("click CubeShop", "wait 1", "click CubeShopGatcha", "wait 1", "click GatchaLaunch", "click GatchaStop", "click GatchaSpinAgain", "wait 0.2");
+        Assert.False(GatchaScript.instance.spinAgainButton.interactable);
+        Assert.Equal("01000", Play.TextOf("Coins"));
+        log += Play.Do("click GatchaStop", "click GatchaSpinAgain");
+        Assert.False(GatchaScript.instance.spinAgainButton.interactable);
+        Assert.NotNull(GameObject.Find("NoNetwork(Clone)"));
+        System.IO.File.WriteAllText("/tmp/r/spin.log", log + GatchaScript.instance.spinAgainButton.interactable);
+        Assert.DoesNotContain("Exception", log);
     }
 
     [Fact]
@@ -90,6 +102,25 @@ public class ShopTests
         Assert.Equal(-5f, GatchaScript.instance.transform.localPosition.y, 3);
         Play.Do("click PlayWithCube");
         Assert.Equal("GameScene", EngineHost.ActiveSceneName);
+
+        // Skins won and bought in one visit are all kept, whichever comes first.
+        Play.Start("Shop", coins: 2400);
+        Play.Do("click CubeShop", "wait 1");
+        string first = WinInCubeShop();
+        Play.Do("click CubeRight", "wait 0.5");
+        if (first == "dotted") Play.Do("click CubeRight", "wait 0.5");
+        string bought = Play.TextOf("CubeSkinName").ToLowerInvariant();
+        Play.Do("click BuyCubeWithCoins");
+        string second = WinInCubeShop();
+        Assert.Equal(string.Join("|", new[] { "wavy", first, bought, second }.Distinct()), PlayerPrefs.GetString("UnlockedCubeNames"));
+    }
+
+    static string WinInCubeShop()
+    {
+        Play.Do("click CubeShopGatcha", "wait 1", "click GatchaLaunch", "wait 0.5", "click GatchaStop");
+        string skin = GatchaScript.instance.cubeImage.sprite.name.Replace("_cube", "");
+        Play.Do("click GatchaOk", "wait 0.6");
+        return skin;
     }
 
     [Fact]
