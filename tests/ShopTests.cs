@@ -45,7 +45,6 @@ public class ShopTests
         log += Play.Do("click GatchaStop", "click GatchaSpinAgain");
         Assert.False(GatchaScript.instance.spinAgainButton.interactable);
         Assert.NotNull(GameObject.Find("NoNetwork(Clone)"));
-        System.IO.File.WriteAllText("/tmp/r/spin.log", log + GatchaScript.instance.spinAgainButton.interactable);
         Assert.DoesNotContain("Exception", log);
     }
 
