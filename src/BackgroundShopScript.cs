@@ -144,7 +144,7 @@ public class BackgroundShopScript : MonoBehaviour
 		// are required. With SeparateCubes spacing this is 500.
 		imageDistance = (int)Mathf.Abs (allSkinPlaceholders [1].GetComponent<RectTransform> ().anchoredPosition.x - allSkinPlaceholders [0].GetComponent<RectTransform> ().anchoredPosition.x);
 
-		// Placeholder 1 is added to the unlocked lists and saved on every start.
+		// Placeholder 1 is added to the unlocked lists and saved, once.
 		UnlockNightmode();
 
 		GetSkinMaterials ();
@@ -187,7 +187,7 @@ public class BackgroundShopScript : MonoBehaviour
 
 	/// <summary>
 	/// Index i pairs placeholder i with resource i, so placeholder order must match the resource
-	/// folders. Locked skins also get the locked material.
+	/// folders. Locked skins also get the locked material; unlocked ones lose it.
 	/// </summary>
 	void SetLockedUnlockedSkins()
 	{
@@ -196,6 +196,7 @@ public class BackgroundShopScript : MonoBehaviour
 			if(unlockedSkinNames.Contains(allSkinPlaceholders[i].GetComponent<ShopIdentifier>().skinName))
 			{
 				allSkinPlaceholders[i].GetComponent<Image>().sprite = allSkinSprites[i];
+				allSkinPlaceholders[i].GetComponent<Image>().material = null;
 			}else
 			{
 				allSkinPlaceholders[i].GetComponent<Image>().sprite = allSkinSprites[i];
@@ -232,10 +233,13 @@ public class BackgroundShopScript : MonoBehaviour
 
 	void UnlockNightmode()
 	{
+		if(!unlockedSkinNames.Contains(allSkinPlaceholders [1].GetComponent <ShopIdentifier> ().skinName))
+		{
 		unlockedSkinNums.Add (allSkinPlaceholders [1].GetComponent <ShopIdentifier> ().skinNum);
 		PlayerPrefsX.SetIntArray ("UnlockedBackgroundNums", unlockedSkinNums.ToArray ());
 		unlockedSkinNames.Add (allSkinPlaceholders [1].GetComponent <ShopIdentifier> ().skinName);
 		PlayerPrefsX.SetStringArray ("UnlockedBackgroundNames", unlockedSkinNames.ToArray ());
+		}
 	}
 
 	public void RateForSkin()
@@ -246,7 +250,9 @@ public class BackgroundShopScript : MonoBehaviour
 		if(PlayerPrefs.GetInt("Rated", 0) == 1)
 		{
 		unlockedSkinNums.Add (allSkinPlaceholders [curImageNum].GetComponent <ShopIdentifier> ().skinNum);
-		PlayerPrefsX.SetIntArray ("UnlockedBackgrounds", unlockedSkinNums.ToArray ());
+		PlayerPrefsX.SetIntArray ("UnlockedBackgroundNums", unlockedSkinNums.ToArray ());
+		unlockedSkinNames.Add (allSkinPlaceholders [curImageNum].GetComponent <ShopIdentifier> ().skinName);
+		PlayerPrefsX.SetStringArray ("UnlockedBackgroundNames", unlockedSkinNames.ToArray ());
 		CheckIfSkinUnlocked();
 		}
 	}
@@ -279,7 +285,7 @@ public class BackgroundShopScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Steps one slot every 0.05 s until Update reports the target as centred. Direction comes from
+	/// Steps one slot every 0.1 s until Update reports the target as centred. Direction comes from
 	/// which half the target lies in.
 	/// </summary>
 	IEnumerator GoToCurrentActiveSkinCo () {
@@ -295,7 +301,7 @@ public class BackgroundShopScript : MonoBehaviour
 					do {
 
 						MoveLeft ();
-						yield return new WaitForSeconds (0.05f);
+						yield return new WaitForSeconds (0.1f);
 
 					} while(curImageNum != tempNum);
 
@@ -304,7 +310,7 @@ public class BackgroundShopScript : MonoBehaviour
 				do {
 
 					MoveRight ();
-					yield return new WaitForSeconds (0.05f);
+					yield return new WaitForSeconds (0.1f);
 
 				} while(curImageNum != tempNum);
 
@@ -433,16 +439,16 @@ public class BackgroundShopScript : MonoBehaviour
 			distReposition[i] = centerToCompare.GetComponent<RectTransform>().position.x - allSkinPlaceholders[i].GetComponent<RectTransform>().position.x;
 			distancesToCenter[i] = Mathf.Abs(distReposition[i]);
 
-			// A placeholder more than 25 units left of the centre jumps right by the full strip
+			// A placeholder more than half the strip left of the centre jumps right by the full strip
 			// width. With 6 skins at 500 apart that is 3000, which keeps the loop endless.
-			if(distReposition[i] > 25)
+			if(distReposition[i] > numSkins*imageDistance*scrollPanel.lossyScale.x/2)
 			{
 				float curX = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.x;
 				float curY = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.y;
 				Vector2 newAnchoredPos = new Vector2(curX+(numSkins*imageDistance), curY);
 				allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
 			}
-			else if(distReposition[i] < -25)
+			else if(distReposition[i] < -numSkins*imageDistance*scrollPanel.lossyScale.x/2)
 			{
 				float curX = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.x;
 				float curY = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.y;

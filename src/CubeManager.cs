@@ -87,7 +87,7 @@ public class CubeManager : MonoBehaviour
             CreateCube(new Vector3(0, transform.localPosition.y + (i + 0.5f), 0), Quaternion.identity, Vector3.one, transform, "TutorialCube", -1);
             tutorialStackCounter++;
         }
-        CreateCube(new Vector3(0, transform.localPosition.y + (numCubes + 0.5f), 0), Quaternion.identity, Vector3.one, transform, "TopCube", -1);
+        CreateCube(new Vector3(0, transform.localPosition.y + (tutorialStack.Length + 0.5f), 0), Quaternion.identity, Vector3.one, transform, "TopCube", -1);
         cubeHeightText.text = "Tower: \n <size=60>" + (gameCubesList.Count - 1) + "</size> ";
     }
 

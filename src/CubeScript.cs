@@ -34,7 +34,7 @@ public class CubeScript : MonoBehaviour
         mytween.Kill(false);
         if (mytween.IsPlaying() == false)
         {
-            mytween.Append(transform.DOMoveY(yPos, time * 1.15f).SetEase(Ease.OutBounce));
+            mytween = DOTween.Sequence().Append(transform.DOMoveY(yPos, time * 1.15f).SetEase(Ease.OutBounce));
         }
     }
 
@@ -43,7 +43,7 @@ public class CubeScript : MonoBehaviour
         mytween.Kill(false);
         if (mytween.IsPlaying() == false)
         {
-            mytween.Append(transform.DOMoveY(yPos, 0f));
+            mytween = DOTween.Sequence().Append(transform.DOMoveY(yPos, 0f));
         }
     }
 
@@ -52,7 +52,7 @@ public class CubeScript : MonoBehaviour
         model.GetComponent<Renderer>().material = origMat;
         matInd = origMatInd;
 
-        string tempName2 = name;
+        string tempName2 = name.Substring(0, name.IndexOf(" id:"));
         name = tempName2 + " id:" + id + " matID:" + matInd;
     }
 

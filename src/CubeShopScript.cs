@@ -58,7 +58,7 @@ public class CubeShopScript : MonoBehaviour
 
     private void GetUnlockedCubesPref()
     {
-        if (PlayerPrefs.GetInt("ActiveCube", 1) == 0)
+        if (!PlayerPrefs.HasKey("ActiveCube"))
         {
             PlayerPrefs.SetInt("ActiveCube", defaultUnlockedNum);
         }
@@ -267,7 +267,7 @@ public class CubeShopScript : MonoBehaviour
                 do
                 {
                     MoveLeft();
-                    yield return new WaitForSeconds(0.05f);
+                    yield return new WaitForSeconds(0.1f);
                 } while (curImageNum != tempNum);
             }
             else
@@ -275,7 +275,7 @@ public class CubeShopScript : MonoBehaviour
                 do
                 {
                     MoveRight();
-                    yield return new WaitForSeconds(0.05f);
+                    yield return new WaitForSeconds(0.1f);
                 } while (curImageNum != tempNum);
             }
         }
@@ -378,14 +378,14 @@ public class CubeShopScript : MonoBehaviour
 
             distancesToCenter[i] = Mathf.Abs(distReposition[i]);
 
-            if (distReposition[i] > 5f)
+            if (distReposition[i] > numSkins * imageDistance * scrollPanel.lossyScale.x / 2)
             {
                 float curX = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.x;
                 float curY = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.y;
                 Vector2 newAnchoredPos = new Vector2(curX + (numSkins * imageDistance), curY);
                 allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
             }
-            else if (distReposition[i] < -5f)
+            else if (distReposition[i] < -numSkins * imageDistance * scrollPanel.lossyScale.x / 2)
             {
                 float curX = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.x;
                 float curY = allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition.y;

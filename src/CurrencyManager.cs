@@ -109,7 +109,7 @@ public class CurrencyManager : MonoBehaviour
     {
         if (numSuper < 9 || amount < 0)
         {
-            numSuper += amount;
+            numSuper = Mathf.Min(numSuper + amount, 9);
             PlayerPrefs.SetInt("SuperCubes", numSuper);
         }
         CurrencyTextManager.instance.UpdateText();

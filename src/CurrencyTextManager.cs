@@ -36,6 +36,7 @@ public class CurrencyTextManager : MonoBehaviour {
 			rewardText.gameObject.SetActive (true);
 			rewardText.GetComponent<Text> ().text = "+" + amount.ToString();
 
+			StopAllCoroutines ();
 			StartCoroutine (RewardTextFade());
 		}
 

@@ -249,7 +249,7 @@ public class EndGamePanelScript : MonoBehaviour {
 				//Bonus ++ -->> 0 coins
 				BonusValueText.text = "Bonus +0";
 				CurrencyManager.instance.AddRemoveCurrency (0);
-				FlyCoinsScript.instance.startCoroutineCoins (1);
+				FlyCoinsScript.instance.startCoroutineCoins (0);
 			}	
 		} else if (loseWin == 1) {
 			BonusValueText.text = "Bonus +" + ScoreManager.instance.scores [0]/4;
@@ -299,7 +299,7 @@ public class EndGamePanelScript : MonoBehaviour {
 	}
 
 	void SetTrivia(){
-		int random = UnityEngine.Random.Range (0, 5);
+		int random = UnityEngine.Random.Range (0, 6);
 
 		if (random == 0) {
 			triviaText.text = "Did you know? \n You've split " + CurrencyManager.instance.totalSplits.ToString () + " cubes in total!";

@@ -17,7 +17,7 @@ public class FilterUsernamesList : MonoBehaviour {
 	void LoadFile(){
 		string fileData = theFile.text;
 		print (fileData);
-		lines = fileData.Split (new[] { System.Environment.NewLine }, System.StringSplitOptions.None).ToList ();
+		lines = fileData.Split (new[] { "\r\n", "\n" }, System.StringSplitOptions.None).ToList ();
 	}
 
 	void RemoveEndCharacter(){

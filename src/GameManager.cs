@@ -287,7 +287,7 @@ public class GameManager : MonoBehaviour {
         superCube = true;
         GameObject superCubeTextGO = Instantiate(superCubeText) as GameObject;
         superCubeTextGO.transform.SetParent(cubeTower.transform);
-        transform.position = new Vector3(-10f, transform.position.y, transform.position.z);
+        superCubeTextGO.transform.position = new Vector3(-10f, superCubeTextGO.transform.position.y, superCubeTextGO.transform.position.z);
         Sequence textSeq = DOTween.Sequence();
         textSeq.Append(superCubeTextGO.transform.DOLocalMoveX(-2.3f, .5f, false));
         textSeq.Append(superCubeTextGO.transform.DOLocalMoveX(-2.2f, .5f, false));

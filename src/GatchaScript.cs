@@ -60,7 +60,7 @@ public class GatchaScript : MonoBehaviour
         unlockedSkinNames = PlayerPrefsX.GetStringArray("UnlockedCubeNames", defaultUnlockedName, 1).ToList();
     
 
-        accessSeq = DOTween.Sequence();
+        if (accessSeq == null) accessSeq = DOTween.Sequence();
 
     }
    
@@ -109,6 +109,7 @@ public class GatchaScript : MonoBehaviour
     {
         num = 0;
         canScroll = false;
+        cubeSeq.Kill();
 
         GameObject temGo = Instantiate(particleEFX, cubeImage.transform.position, Quaternion.identity);
         Vector3 testPos = temGo.transform.position;
@@ -138,6 +139,7 @@ public class GatchaScript : MonoBehaviour
             variableGo.SetActive(true);
             variableGo.GetComponentInChildren<Text>().text = "+" + variableCoins.ToString();
 
+            coinSeq.Kill();
             coinSeq = DOTween.Sequence();
             float time = 0.4f;
             coinSeq.Append(variableGo.GetComponent<RectTransform>().DOScale(0.95f, time)).Append(variableGo.GetComponent<RectTransform>().DOScale(1f, time)).SetLoops(-1, LoopType.Yoyo);
@@ -195,6 +197,7 @@ public class GatchaScript : MonoBehaviour
 
             launchButton.gameObject.SetActive(false);
             gatchaButton.gameObject.SetActive(true);
+            stopSeq.Kill();
             stopSeq = DOTween.Sequence();
             float time = 0.4f;
             stopSeq.Append(gatchaButton.GetComponent<RectTransform>().DOScale(0.95f, time)).Append(gatchaButton.GetComponent<RectTransform>().DOScale(1f, time)).SetLoops(-1, LoopType.Yoyo);
@@ -273,6 +276,7 @@ public class GatchaScript : MonoBehaviour
     {
         canScroll = true;
 
+        cubeSeq.Kill();
         cubeSeq = DOTween.Sequence();
         float time = 0.4f;
         cubeSeq.Append(cubeImage.GetComponent<RectTransform>().DOScale(0.8f, time)).Append(cubeImage.GetComponent<RectTransform>().DOScale(1f, time)).SetLoops(-1, LoopType.Yoyo);
@@ -326,7 +330,8 @@ public class GatchaScript : MonoBehaviour
             if (CurrencyManager.instance.numCoins >= 200)
             {
                 gatchaAccessButton.transform.GetChild(0).gameObject.SetActive(true);
-                accessSeq.Append(gatchaAccessButton.transform.DOScale(new Vector3(1.05f, 1.05f, 1.05f), 0.25f).SetLoops(-1, LoopType.Yoyo));
+                accessSeq.Kill();
+                accessSeq = DOTween.Sequence().Append(gatchaAccessButton.transform.DOScale(new Vector3(1.05f, 1.05f, 1.05f), 0.25f).SetLoops(-1, LoopType.Yoyo));
                 accessSeq.Play();
             }
             else
@@ -348,7 +353,7 @@ public class GatchaScript : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        if (isSelecting)
+        if (hasSelected)
         {
             PressOk();
         }

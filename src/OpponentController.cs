@@ -30,7 +30,7 @@ public class OpponentController : MonoBehaviour {
 
 	void ReadNames(){
 		var tArr = namesFile.text;
-		var stringSeparators = new string[] { Environment.NewLine };
+		var stringSeparators = new string[] { "\r\n", "\n" };
 		string[] lines = tArr.Split(stringSeparators, StringSplitOptions.None);
 
 		nameText.text = lines [UnityEngine.Random.Range(0, lines.Length)];

@@ -622,18 +622,18 @@ public class PlayerController : MonoBehaviour
 
             if (CurrencyManager.instance.numSuper == 0)
             {
-                randomizeButton.image.overrideSprite = priceArr[0];
+                randomizeButton.image.overrideSprite = priceArr[buys];
             }
         }
         else
         {
-            if (CurrencyManager.instance.numCoins >= price && buys < 4)
+            if (CurrencyManager.instance.numCoins >= price && buys < 3)
             {
                 CurrencyManager.instance.AddRemoveCurrency(-price);
                 price *= 2;
                 IncreasePrice();
             }
-            else if (CurrencyManager.instance.numCoins >= price && buys == 4) //bought that might make max buy
+            else if (CurrencyManager.instance.numCoins >= price && buys == 3) //bought that might make max buy
             {
                 randomizeButton.image.overrideSprite = maxSprite;
                 randomizeButton.interactable = false;

@@ -389,7 +389,7 @@ public class Preloader : MonoBehaviour , IPublishingListener {
     public void Unlock500Splits() {
         if (unlock500 == false)
         {
-            SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.UnlockAchievementById("CgkIgYug340FEAIQFA");
+            SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.UnlockAchievementById("CgkIgYug340FEAIQDg");
             PlayerPrefs.SetInt("unlock500", 1);
             unlock500 = true;
         }

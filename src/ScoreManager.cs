@@ -20,11 +20,11 @@ public class ScoreManager : MonoBehaviour
     {
         instance = this;
 
-        // On the first launch the key is only created and firstSuperCube keeps its default false.
-        // Later launches read a stored 0 as true.
+        // A missing key is created as 0; a stored 0 reads as true, on the first launch too.
         if(!PlayerPrefs.HasKey("firstSuperCube"))
         {
             PlayerPrefs.SetInt("firstSuperCube",0);
+            firstSuperCube = true;
         }
         else
         {

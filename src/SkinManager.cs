@@ -74,7 +74,7 @@ public class SkinManager : MonoBehaviour
 	public void Randomizer(Image inputImage)
 	{
 		// Leaves an image that already has a material untouched.
-		while(inputImage.material == null)
+		while(inputImage.material == inputImage.defaultMaterial)
 		{
 			inputImage.material = allSkinLockedMaterials [Random.Range (0, allSkinLockedMaterials.Count)];
 		}

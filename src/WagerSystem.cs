@@ -164,7 +164,7 @@ public class WagerSystem : MonoBehaviour {
 						CurrencyManager.instance.AddRemoveCurrency(-currentValue);
 						totalWager += currentValue;
 					}
-					else if(totalWager + wagerValues[wagerIndex+1] < CurrencyManager.instance.GetNumCoins() + totalWager)
+					else if(totalWager + wagerValues[wagerIndex] + wagerValues[wagerIndex+1] <= CurrencyManager.instance.GetNumCoins() + totalWager)
 					{
 						upButton.interactable = true;
 						downButton.interactable = true;

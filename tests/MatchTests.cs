@@ -154,6 +154,24 @@ public class MatchTests
         Assert.Equal(0, GameManager.instance.turn);
     }
 
+    // A tower cube's new move (lift, drop or snap, as the carried cube passes) replaces the one under way.
+    [Fact]
+    public void ATowerCubeEndsWhereItsLatestMoveTakesIt()
+    {
+        Arrange(new[] { 0, 2, 4, 1, 3 }, new[] { 0, 0 });
+        CubeScript cube = Cube(CubeManager.instance.gameCubesList[2]);
+        cube.Move(2.5f, 0.5f);
+        Play.Do("wait 0.1");
+        cube.Move(3.5f, 0.25f);
+        Play.Do("wait 1");
+        Assert.Equal(3.5f, cube.transform.position.y, 3);
+        cube.Move(4.5f, 0.25f);
+        Play.Do("wait 0.1");
+        cube.MoveToEndPosNow(2.5f);
+        Play.Do("wait 1");
+        Assert.Equal(2.5f, cube.transform.position.y, 3);
+    }
+
     [Fact]
     public void SplitsScoreWithFeedbackAndCountTheSplits()
     {

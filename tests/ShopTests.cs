@@ -101,6 +101,9 @@ public class ShopTests
         Assert.Equal(-5f, GatchaScript.instance.transform.localPosition.y, 3);
         Play.Do("click PlayWithCube");
         Assert.Equal("GameScene", EngineHost.ActiveSceneName);
+        Play.Do("click WagerCancel", "click Shop", "click CubeShop", "wait 1");
+        Assert.Equal(0, PlayerPrefs.GetInt("ActiveCube"));
+        Assert.Equal("LIGHT", Play.TextOf("CubeSkinName"));
 
         // Skins won and bought in one visit are all kept, whichever comes first.
         Play.Start("Shop", coins: 2400);
@@ -128,6 +131,10 @@ public class ShopTests
         Play.Start("Shop", coins: 1000);
         Play.Do("click BackgroundShop", "wait 1", "click BackgroundRight", "wait 0.5");
         Assert.Equal("NIGHT", Play.TextOf("BackgroundName"));
+        // The carousel is endless both ways: every skin lies within half the strip (3 of 6 slots) of the centre.
+        BackgroundShopScript shop = BackgroundShopScript.instance;
+        float centre = GameObject.Find("BackgroundCenter").transform.position.x;
+        Assert.All(shop.allSkinPlaceholders, skin => Assert.InRange(skin.transform.position.x - centre, -15.01f, 15.01f));
         Play.Do("click SelectBackground");
         Assert.Equal(1, PlayerPrefs.GetInt("ActiveBackground"));
         string log = Play.Do("click BackgroundRight", "wait 0.5", "click BuyBackgroundWithCoins");
@@ -135,6 +142,8 @@ public class ShopTests
         Assert.Equal("00900", Play.TextOf("Coins"));
         Assert.Equal(2, PlayerPrefs.GetInt("ActiveBackground"));
         Assert.EndsWith("sunset", PlayerPrefs.GetString("UnlockedBackgroundNames"));
+        Image sunset = shop.allSkinPlaceholders[2].GetComponent<Image>();
+        Assert.Same(sunset.defaultMaterial, sunset.material);
         Play.Do("click PlayWithBackground");
         Assert.Equal("GameScene", EngineHost.ActiveSceneName);
     }

@@ -46,6 +46,14 @@ namespace PublishingSDK
 		private delegate void PublishingSDK_Unity_Callback_string_int(string p0, int p1);
 		private delegate void PublishingSDK_Unity_Callback_string_int_int(string p0, int p1, int p2);
 		private delegate void PublishingSDK_Unity_Callback_int_string(int p0, string p1);
+
+		// the native library keeps these, so they must outlive RegisterCallbacks
+		private static PublishingSDK_Unity_Callback_void s_sdkReady = SDKReady, s_bannerWillExpand = BannerWillExpand, s_bannerWasMinimized = BannerWasMinimized;
+		private static PublishingSDK_Unity_Callback_string_int s_adWillDisplay = AdWillDisplay, s_adWasClosed = AdWasClosed, s_receivedAdAvailableStatus = ReceivedAdAvailableStatus;
+		private static PublishingSDK_Unity_Callback_string_int_int s_adWillNotDisplay = AdWillNotDisplay;
+		private static PublishingSDK_Unity_Callback_string s_adReward = AdReward;
+		private static PublishingSDK_Unity_Callback_int s_moreFreeGamesStatusChanged = MoreFreeGamesStatusChanged;
+		private static PublishingSDK_Unity_Callback_int_string s_onError = OnError;
 		
 		// callbacks
 		[MonoPInvokeCallback(typeof(PublishingSDK_Unity_Callback_void))]
@@ -228,16 +236,16 @@ namespace PublishingSDK
 		// Register callbacks from c++
 		internal static void RegisterCallbacks()
 		{
-			PublishingSDK_Unity_Set_Callback_SDKReady(SDKReady);
-			PublishingSDK_Unity_Set_Callback_AdWillDisplay(AdWillDisplay);
-			PublishingSDK_Unity_Set_Callback_AdWillNotDisplay(AdWillNotDisplay);
-			PublishingSDK_Unity_Set_Callback_AdWasClosed(AdWasClosed);
-			PublishingSDK_Unity_Set_Callback_AdReward(AdReward);
-			PublishingSDK_Unity_Set_Callback_BannerWillExpand(BannerWillExpand);
-			PublishingSDK_Unity_Set_Callback_BannerWasMinimized(BannerWasMinimized);
-			PublishingSDK_Unity_Set_Callback_ReceivedAdAvailableStatus(ReceivedAdAvailableStatus);
-			PublishingSDK_Unity_Set_Callback_MoreFreeGamesStatusChanged(MoreFreeGamesStatusChanged);
-			PublishingSDK_Unity_Set_Callback_OnError(OnError);
+			PublishingSDK_Unity_Set_Callback_SDKReady(s_sdkReady);
+			PublishingSDK_Unity_Set_Callback_AdWillDisplay(s_adWillDisplay);
+			PublishingSDK_Unity_Set_Callback_AdWillNotDisplay(s_adWillNotDisplay);
+			PublishingSDK_Unity_Set_Callback_AdWasClosed(s_adWasClosed);
+			PublishingSDK_Unity_Set_Callback_AdReward(s_adReward);
+			PublishingSDK_Unity_Set_Callback_BannerWillExpand(s_bannerWillExpand);
+			PublishingSDK_Unity_Set_Callback_BannerWasMinimized(s_bannerWasMinimized);
+			PublishingSDK_Unity_Set_Callback_ReceivedAdAvailableStatus(s_receivedAdAvailableStatus);
+			PublishingSDK_Unity_Set_Callback_MoreFreeGamesStatusChanged(s_moreFreeGamesStatusChanged);
+			PublishingSDK_Unity_Set_Callback_OnError(s_onError);
 		}
 
         // Set your listener class

@@ -15,6 +15,8 @@ namespace UnityEngine
             return least;
         }
 
+        public static int Min(int a, int b) { return a < b ? a : b; }
+
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
         public static float Floor(float f) { return (float)System.Math.Floor(f); }

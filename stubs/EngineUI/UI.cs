@@ -6,8 +6,19 @@ namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
+        static readonly Material defaultUIMaterial = new Material { name = "Default UI Material" };
+        Material ownMaterial;
+
         public Color color = Color.white;
-        public Material material;
+
+        // Without a material of its own a graphic uses the default one, so material is never null.
+        public Material material
+        {
+            get { return ownMaterial != null ? ownMaterial : defaultUIMaterial; }
+            set { ownMaterial = value; }
+        }
+
+        public Material defaultMaterial { get { return defaultUIMaterial; } }
 
         public RectTransform rectTransform
         {

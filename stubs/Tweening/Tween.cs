@@ -117,22 +117,6 @@ namespace DG.Tweening
                 }
             }
         }
-
-        // A killed or finished sequence that is appended to starts again, empty, and plays.
-        internal void Renew()
-        {
-            tweens.Clear();
-            starts.Clear();
-            duration = delay = elapsed = 0f;
-            loops = 1;
-            loopType = LoopType.Restart;
-            killed = complete = started = false;
-            onComplete = null;
-            if (!DOTween.tweens.Contains(this))
-            {
-                DOTween.tweens.Add(this);
-            }
-        }
     }
 
     public static class DOTween

@@ -176,6 +176,7 @@ namespace DG.Tweening
             return tween;
         }
 
+        // A killed or finished sequence takes no more: the tween given plays on its own.
         public static Sequence Append(this Sequence sequence, Tween tween)
         {
             if (sequence == null)
@@ -184,7 +185,7 @@ namespace DG.Tweening
             }
             if (sequence.killed || sequence.complete)
             {
-                sequence.Renew();
+                return sequence;
             }
             DOTween.tweens.Remove(tween);
             sequence.starts.Add(sequence.duration);
@@ -201,7 +202,7 @@ namespace DG.Tweening
             }
             if (sequence.killed || sequence.complete)
             {
-                sequence.Renew();
+                return sequence;
             }
             sequence.duration += interval;
             return sequence;
