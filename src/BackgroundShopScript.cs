@@ -389,7 +389,7 @@ public class BackgroundShopScript : MonoBehaviour
 	{
 		for (int i = 0; i < numSkins; i++) 
 		{
-			GameObject placeholder = Instantiate(shopImagePrefab, shopImagePrefab.transform.position, shopImagePrefab.transform.rotation) as GameObject;
+			GameObject placeholder = Instantiate(shopImagePrefab, shopImagePrefab.transform.position, shopImagePrefab.transform.rotation);
 			string spriteName = allSkinSprites[i].name.ToLower();
 
 			// The part after the first underscore becomes the skin name, e.g. "x_name" gives

@@ -12,7 +12,7 @@ public class CheckForPreloader : MonoBehaviour {
 		// it and don't spawn another.
 		if (!GameObject.Find("PreloaderPrefab")) {
 
-			GameObject Preloader = (GameObject)Instantiate(PreloaderPrefab);
+			GameObject Preloader = Instantiate(PreloaderPrefab);
 
 			// rename now here
 			Preloader.gameObject.name = PreloaderPrefab.name;

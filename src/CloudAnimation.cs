@@ -44,7 +44,7 @@ public class CloudAnimation : MonoBehaviour
 
 		for (int i = 0; i < speeds.Count; i++) {
 			// Scaled to units per second: 0.07 becomes 3.5.
-			speeds[i] = (float)System.Math.Round((double)( speeds[i]*50 ), 4);
+			speeds[i] = (float)System.Math.Round(speeds[i]*50, 4);
 		}
 	}
 

@@ -334,7 +334,7 @@ public class CubeShopScript : MonoBehaviour
     {
         for (int i = 0; i < numSkins; i++)
         {
-            GameObject tempHolder = Instantiate(shopImagePrefab, shopImagePrefab.transform.position, shopImagePrefab.transform.rotation) as GameObject;
+            GameObject tempHolder = Instantiate(shopImagePrefab, shopImagePrefab.transform.position, shopImagePrefab.transform.rotation);
 
             string tempName = allCubeSkinLockedMaterials[i].name.ToLower();
             string[] splitName = tempName.Split(new string[] { "_" }, System.StringSplitOptions.None);

@@ -286,7 +286,7 @@ public class CurrencyManager : MonoBehaviour
     {
 
 
-        GameObject loading = Instantiate(loadingPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject loading = Instantiate(loadingPrefab, Vector3.zero, Quaternion.identity);
 
         if (MainMenuScript.instance != null)
         {

@@ -19,7 +19,7 @@ public class FeedbackScript : MonoBehaviour {
 
 	public void SpawnFeedbackText (int player, int score, int combo) {
 		if (player == 0) {
-			GameObject Go = Instantiate (playerTextPrefab, playerFeedbackSpawn, false) as GameObject;
+			GameObject Go = Instantiate (playerTextPrefab, playerFeedbackSpawn, false);
 			Go.GetComponentInChildren<Text> ().text = "+" + score;
 			Go.GetComponent<RectTransform> ().DOAnchorPosY (100, 2);
 			Go.GetComponentInChildren<Text> ().DOFade (0, 1.5f).OnComplete (() => {
@@ -32,7 +32,7 @@ public class FeedbackScript : MonoBehaviour {
 				//orange color
 				Go.GetComponentInChildren<Text> ().color = new Color32(249,178,88,255);
 
-				GameObject message = Instantiate (randomPopUp [Random.Range (0, randomPopUp.Length)], gameObject.transform, false) as GameObject;
+				GameObject message = Instantiate (randomPopUp [Random.Range (0, randomPopUp.Length)], gameObject.transform, false);
 				message.GetComponent<RectTransform> ().DOAnchorPosY (100, 2);
 				message.GetComponent<Image> ().DOFade (0, 3).OnComplete (() => {
 					Destroy (message);
@@ -40,7 +40,7 @@ public class FeedbackScript : MonoBehaviour {
 			} else if (combo == 2) {
 				Go.GetComponentInChildren<Text> ().color = new Color32(253,154,155,255);
 
-				GameObject message = Instantiate (randomPopUp [Random.Range (0, randomPopUp.Length)], gameObject.transform, false) as GameObject;
+				GameObject message = Instantiate (randomPopUp [Random.Range (0, randomPopUp.Length)], gameObject.transform, false);
 				message.GetComponent<RectTransform> ().DOAnchorPosY (100, 2);
 				message.GetComponent<Image> ().DOFade (0, 3).OnComplete (() => {
 					Destroy (message);
@@ -49,7 +49,7 @@ public class FeedbackScript : MonoBehaviour {
 				//pink color
 				Go.GetComponentInChildren<Text> ().color = new Color32(226,97,116,255);
 
-				GameObject message = Instantiate (randomPopUp [Random.Range (0, randomPopUp.Length)], gameObject.transform, false) as GameObject;
+				GameObject message = Instantiate (randomPopUp [Random.Range (0, randomPopUp.Length)], gameObject.transform, false);
 				message.GetComponent<RectTransform> ().DOAnchorPosY (100, 2);
 				message.GetComponent<Image> ().DOFade (0, 3).OnComplete (() => {
 					Destroy (message);
@@ -60,7 +60,7 @@ public class FeedbackScript : MonoBehaviour {
 			GameManager.instance.AddSplitsThisGame (score);
 
 		} else {
-			GameObject Go = Instantiate (opponentTextPrefab, opponentFeedbackSpawn, false) as GameObject;
+			GameObject Go = Instantiate (opponentTextPrefab, opponentFeedbackSpawn, false);
 			Go.GetComponentInChildren<Text> ().text = "+" + score;
 			Go.GetComponent<RectTransform> ().DOAnchorPosY (100, 2);
 			Go.GetComponentInChildren<Text> ().DOFade (0, 1.5f).OnComplete (() => {

@@ -34,7 +34,7 @@ public class FlyCoinsScript : MonoBehaviour {
         
 
         for(int i = 0; i < coinAmount; i++) {
-            GameObject Go = Instantiate(coinPrefab, origin.transform.position, Quaternion.identity) as GameObject;
+            GameObject Go = Instantiate(coinPrefab, origin.transform.position, Quaternion.identity);
             
             Go.transform.DOMove(target.transform.position, 2f, false).SetEase(Ease.InCubic).OnComplete(() => {
                 Destroy(Go);

@@ -285,7 +285,7 @@ public class GameManager : MonoBehaviour {
 
     void EnableSuperCube() {
         superCube = true;
-        GameObject superCubeTextGO = Instantiate(superCubeText) as GameObject;
+        GameObject superCubeTextGO = Instantiate(superCubeText);
         superCubeTextGO.transform.SetParent(cubeTower.transform);
         superCubeTextGO.transform.position = new Vector3(-10f, superCubeTextGO.transform.position.y, superCubeTextGO.transform.position.z);
         Sequence textSeq = DOTween.Sequence();

@@ -306,7 +306,7 @@ public class Preloader : MonoBehaviour , IPublishingListener {
 	}
 
 	public void NoNetworkWarning() {
-		GameObject prefab = (GameObject) Instantiate (noNetworkPrefab, Vector3.zero, Quaternion.identity);
+		GameObject prefab = Instantiate (noNetworkPrefab, Vector3.zero, Quaternion.identity);
 		if (MainMenuScript.instance != null) {
 			prefab.transform.SetParent (MainMenuScript.instance.gameObject.transform);
 		} else if (ShopScript.instance != null) {

@@ -14,7 +14,7 @@ public class RewardFeedback : MonoBehaviour {
 	}
 
 	public void SpawnRewardFeedback (int player, int amount) {
-		GameObject Go = Instantiate (rewardTextPrefab, rewardFeedbackSpawns [player], false) as GameObject;
+		GameObject Go = Instantiate (rewardTextPrefab, rewardFeedbackSpawns [player], false);
 		Go.GetComponentInChildren<Text> ().text = "+" + amount;
 		Go.GetComponent<RectTransform> ().DOAnchorPosY (100, 2);
 		Go.GetComponentInChildren<Text> ().DOFade (0, 1.5f).OnComplete (() => {
