@@ -290,9 +290,7 @@ public class BackgroundShopScript : MonoBehaviour
 	/// </summary>
 	IEnumerator GoToCurrentActiveSkinCo () {
 
-		int tempNum = -1;
-
-			tempNum = PlayerPrefs.GetInt ("ActiveBackground", defaultUnlockedNum);
+		int tempNum = PlayerPrefs.GetInt ("ActiveBackground", defaultUnlockedNum);
 
 		if (tempNum != curImageNum) {
 
@@ -334,11 +332,9 @@ public class BackgroundShopScript : MonoBehaviour
 			if (curImageNum > 1) {
 				
 				coinBuyButton.GetComponent<Image> ().sprite = buySpritesUp [curImageNum - 2];
-				SpriteState buyState;
-				buyState = new SpriteState ();
 				// SpriteState is a struct, so it is copied, edited and assigned back for the
 				// change to take effect.
-				buyState = coinBuyButton.GetComponent<Button> ().spriteState;
+				SpriteState buyState = coinBuyButton.GetComponent<Button> ().spriteState;
 				
 				buyState.pressedSprite = buySpritesDw [curImageNum - 2];
 				

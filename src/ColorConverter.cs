@@ -7,8 +7,7 @@ public class ColorConverter
 	/// </summary>
 	public static float RGBToFloat (int value)
 	{
-		float final = (float)value / 255;
-		return final;
+		return (float)value / 255;
 	}
 
 	public static Color RGBToFloat(float r, float g, float b)
@@ -21,8 +20,7 @@ public class ColorConverter
 
 	public static float FloatToRGB (float value)
 	{
-		float final = 255 * value;
-		return final;
+		return 255 * value;
 	}
 
 	/// <summary>

@@ -24,8 +24,7 @@ public class CubeScript : MonoBehaviour
         id = theId;
         matInd = matIndex;
         playerId = pID;
-        string tempName = name;
-        name = tempName + " id:" + id + " matID:" + matInd;
+        name += " id:" + id + " matID:" + matInd;
         mytween = DOTween.Sequence();
     }
 
@@ -52,8 +51,7 @@ public class CubeScript : MonoBehaviour
         model.GetComponent<Renderer>().material = origMat;
         matInd = origMatInd;
 
-        string tempName2 = name.Substring(0, name.IndexOf(" id:"));
-        name = tempName2 + " id:" + id + " matID:" + matInd;
+        name = name.Substring(0, name.IndexOf(" id:")) + " id:" + id + " matID:" + matInd;
     }
 
     public void StartRandomize()

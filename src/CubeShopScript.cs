@@ -253,10 +253,7 @@ public class CubeShopScript : MonoBehaviour
 
     IEnumerator GoToCurrentActiveSkinCo()
     {
-        int tempNum = -1;
-
-
-        tempNum = PlayerPrefs.GetInt("ActiveCube", defaultUnlockedNum);
+        int tempNum = PlayerPrefs.GetInt("ActiveCube", defaultUnlockedNum);
 
 
         if (tempNum != curImageNum)

@@ -253,33 +253,28 @@ public class CurrencyManager : MonoBehaviour
     #region gatchaCoins
     public void respinGatcha()
     {
-        GatchaScript gatchaPanel = FindObjectOfType<GatchaScript>();
-        gatchaPanel.CanSpinAgain();
+        FindObjectOfType<GatchaScript>().CanSpinAgain();
     }
     #endregion
 
     public void GetSuperReward()
     {
-        RewardUnlockScript tempSuper = GameObject.Find("RewardSupercubes").GetComponent<RewardUnlockScript>();
-        tempSuper.SuperReward();
+        GameObject.Find("RewardSupercubes").GetComponent<RewardUnlockScript>().SuperReward();
     }
 
     public void GetCoinReward()
     {
-        RewardUnlockScript tempCoins = GameObject.Find("RewardCoins").GetComponent<RewardUnlockScript>();
-        tempCoins.CollectDoubleCoins();
+        GameObject.Find("RewardCoins").GetComponent<RewardUnlockScript>().CollectDoubleCoins();
     }
 
     public void DoubleWinnings()
     {
-        EndGamePanelScript tempEndGame = FindObjectOfType<EndGamePanelScript>();
-        tempEndGame.DoubleWins();
+        FindObjectOfType<EndGamePanelScript>().DoubleWins();
     }
 
     public void ReduceLosses()
     {
-        EndGamePanelScript tempEndGame = FindObjectOfType<EndGamePanelScript>();
-        tempEndGame.ReduceLosses();
+        FindObjectOfType<EndGamePanelScript>().ReduceLosses();
     }
 
     public GameObject InstantiateLoading()

@@ -29,9 +29,8 @@ public class OpponentController : MonoBehaviour {
 
 
 	void ReadNames(){
-		var tArr = namesFile.text;
 		var stringSeparators = new string[] { "\r\n", "\n" };
-		string[] lines = tArr.Split(stringSeparators, StringSplitOptions.None);
+		string[] lines = namesFile.text.Split(stringSeparators, StringSplitOptions.None);
 
 		nameText.text = lines [UnityEngine.Random.Range(0, lines.Length)];
 

@@ -324,15 +324,13 @@ public class Preloader : MonoBehaviour , IPublishingListener {
 
     public void unlockCoinsBool()
     {
-        RewardUnlockScript reward = GameObject.Find("RewardCoins").GetComponent<RewardUnlockScript>();
-        reward.rewardVideoReady = true;
+        GameObject.Find("RewardCoins").GetComponent<RewardUnlockScript>().rewardVideoReady = true;
 
     }
 
     public void unlockSuperBool()
     {
-        RewardUnlockScript reward = GameObject.Find("RewardSupercubes").GetComponent<RewardUnlockScript>();
-        reward.rewardVideoReady = true;
+        GameObject.Find("RewardSupercubes").GetComponent<RewardUnlockScript>().rewardVideoReady = true;
     }
 
     public void UnlockFirstSplit() {
