@@ -58,7 +58,7 @@ public class BackgroundShopScript : MonoBehaviour
 
 	public static BackgroundShopScript instance;
 
-	private void GetUnlockedCubesPref()
+	private void GetUnlockedBackgroundsPref()
 	{
 		// A stored 0 counts as unset and is replaced by defaultUnlockedNum before anything reads
 		// ActiveBackground.
@@ -130,8 +130,8 @@ public class BackgroundShopScript : MonoBehaviour
 		centerToCompare = transform.GetChild (1).GetComponent<RectTransform> ();
 
 		// Must run before GenerateSkinPlaceholders, because SetLockedUnlockedSkins and
-		// SetCurrentCube read the unlocked lists.
-		GetUnlockedCubesPref();
+		// SetCurrentBackground read the unlocked lists.
+		GetUnlockedBackgroundsPref();
 
 		// Fills the sprite and material lists that GenerateSkinPlaceholders indexes.
 		GetSkinMaterials ();
@@ -141,7 +141,7 @@ public class BackgroundShopScript : MonoBehaviour
 		distancesToCenter = new float[numSkins];
 		distReposition = new float[numSkins];
 		// The step between slots is taken from the first two placeholders, so at least two skins
-		// are required. With SeparateCubes spacing this is 500.
+		// are required. With SeparateBackgrounds spacing this is 500.
 		imageDistance = (int)Mathf.Abs (allSkinPlaceholders [1].GetComponent<RectTransform> ().anchoredPosition.x - allSkinPlaceholders [0].GetComponent<RectTransform> ().anchoredPosition.x);
 
 		// Placeholder 1 is added to the unlocked lists and saved, once.
@@ -150,7 +150,7 @@ public class BackgroundShopScript : MonoBehaviour
 		GetSkinMaterials ();
 	}
 
-	void SetCurrentCube()
+	void SetCurrentBackground()
 	{
 		// Update calls this every frame; the button state is only re-evaluated when the shown name
 		// changes.
@@ -290,18 +290,18 @@ public class BackgroundShopScript : MonoBehaviour
 	/// </summary>
 	IEnumerator GoToCurrentActiveSkinCo () {
 
-		int tempNum = PlayerPrefs.GetInt ("ActiveBackground", defaultUnlockedNum);
+		int activeNum = PlayerPrefs.GetInt ("ActiveBackground", defaultUnlockedNum);
 
-		if (tempNum != curImageNum) {
+		if (activeNum != curImageNum) {
 
-			if (tempNum > allSkinPlaceholders.Count / 2) {
+			if (activeNum > allSkinPlaceholders.Count / 2) {
 
 					do {
 
 						MoveLeft ();
 						yield return new WaitForSeconds (0.1f);
 
-					} while(curImageNum != tempNum);
+					} while(curImageNum != activeNum);
 
 			} else {
 
@@ -310,7 +310,7 @@ public class BackgroundShopScript : MonoBehaviour
 					MoveRight ();
 					yield return new WaitForSeconds (0.1f);
 
-				} while(curImageNum != tempNum);
+				} while(curImageNum != activeNum);
 
 			}
 
@@ -403,7 +403,7 @@ public class BackgroundShopScript : MonoBehaviour
 		}
 
 		// Lays out slots at x = 0, 500, 1000, … before they are collected.
-		SeparateCubes();
+		SeparateBackgrounds();
 
 		// Every child of the scroll panel is collected, so it must hold only the generated
 		// placeholders.
@@ -414,10 +414,10 @@ public class BackgroundShopScript : MonoBehaviour
 
 		SetLockedUnlockedSkins();
 
-		SetCurrentCube();
+		SetCurrentBackground();
 	}
 
-	void SeparateCubes()
+	void SeparateBackgrounds()
 	{
 		for(int i = 0; i<scrollPanel.transform.childCount; i++)
 		{
@@ -481,7 +481,7 @@ public class BackgroundShopScript : MonoBehaviour
 
 				allSkinPlaceholders[i].GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
 
-				SetCurrentCube();
+				SetCurrentBackground();
 			}
 		}
 
@@ -570,15 +570,15 @@ public class BackgroundShopScript : MonoBehaviour
 
 	IEnumerator MoveLeftRight(int dir)
 	{
-		float elapsedHeightTime = 0f;
+		float elapsedTime = 0f;
 		float totalTime = 0.1f;
 		Vector2 startingPos = new Vector2 (scrollPanel.anchoredPosition.x, scrollPanel.anchoredPosition.y);
 		Vector2 endPos = new Vector2 (scrollPanel.anchoredPosition.x + (1 * dir*imageDistance), scrollPanel.anchoredPosition.y);
 		// The last step lands just short of endPos; the snapping in Update settles the rest.
-		while(elapsedHeightTime < totalTime)
+		while(elapsedTime < totalTime)
 		{
-			scrollPanel.anchoredPosition = Vector2.Lerp (startingPos, endPos, elapsedHeightTime / totalTime);
-			elapsedHeightTime += Time.deltaTime;
+			scrollPanel.anchoredPosition = Vector2.Lerp (startingPos, endPos, elapsedTime / totalTime);
+			elapsedTime += Time.deltaTime;
 			// Yield here
 			yield return new WaitForEndOfFrame();
 		}
@@ -586,13 +586,13 @@ public class BackgroundShopScript : MonoBehaviour
 		for (int i = 0; i < allSkinPlaceholders.Count; i++) {
 			// Moves the centred slot to world z -3 and the others to 0, putting it in front.
 			if (i == curImageNum) {
-				Vector3 curScale = allSkinPlaceholders [i].GetComponent<RectTransform> ().position;
-				curScale.z = -3;
-				allSkinPlaceholders [i].GetComponent<RectTransform> ().position = curScale;
+				Vector3 curPos = allSkinPlaceholders [i].GetComponent<RectTransform> ().position;
+				curPos.z = -3;
+				allSkinPlaceholders [i].GetComponent<RectTransform> ().position = curPos;
 			} else {
-				Vector3 curScale = allSkinPlaceholders [i].GetComponent<RectTransform> ().position;
-				curScale.z = 0;
-				allSkinPlaceholders [i].GetComponent<RectTransform> ().position = curScale;
+				Vector3 curPos = allSkinPlaceholders [i].GetComponent<RectTransform> ().position;
+				curPos.z = 0;
+				allSkinPlaceholders [i].GetComponent<RectTransform> ().position = curPos;
 			}
 		}
 	}

@@ -12,10 +12,10 @@ public class CheckForPreloader : MonoBehaviour {
 		// it and don't spawn another.
 		if (!GameObject.Find("PreloaderPrefab")) {
 
-			GameObject Preloader = Instantiate(PreloaderPrefab);
+			GameObject preloader = Instantiate(PreloaderPrefab);
 
 			// rename now here
-			Preloader.gameObject.name = PreloaderPrefab.name;
+			preloader.gameObject.name = PreloaderPrefab.name;
 
 		}
 	}

@@ -262,15 +262,15 @@ public class CubeManager : MonoBehaviour
 
     void SpawnCubeConnect(int indexToDelete)
     {
-        GameObject part1 = Instantiate(connectParticlePrefab);
-        part1.transform.position = gameCubesList[indexToDelete].transform.position;
+        GameObject particles = Instantiate(connectParticlePrefab);
+        particles.transform.position = gameCubesList[indexToDelete].transform.position;
         AudioManager.instance.PlayCubePop();
     }
 
     void SpawnSpecialConnect(int indexToDelete)
     {
-        GameObject part1 = Instantiate(superParticlePrefab);
-        part1.transform.position = gameCubesList[indexToDelete].transform.position;
+        GameObject particles = Instantiate(superParticlePrefab);
+        particles.transform.position = gameCubesList[indexToDelete].transform.position;
         AudioManager.instance.PlayCubePop();
     }
 
@@ -286,7 +286,7 @@ public class CubeManager : MonoBehaviour
                 Destroy(gameCubesList[2]);
                 Destroy(gameCubesList[1]);
                 Destroy(gameCubesList[0]);
-                gameCubesList.RemoveAll(GameObject => GameObject == null);
+                gameCubesList.RemoveAll(cube => cube == null);
                 ScoreManager.instance.UpdateScore(3);
                 ScoreManager.instance.UpdateCubesSplit(3);
                 ScoreManager.instance.SetWonText();
@@ -305,7 +305,7 @@ public class CubeManager : MonoBehaviour
                 SpawnCubeConnect(indexToDelete);
                 Destroy(gameCubesList[1]);
                 Destroy(gameCubesList[0]);
-                gameCubesList.RemoveAll(GameObject => GameObject == null);
+                gameCubesList.RemoveAll(cube => cube == null);
                 ScoreManager.instance.UpdateScore(1);
                 ScoreManager.instance.UpdateCubesSplit(2);
                 ScoreManager.instance.SetWonText();
@@ -325,7 +325,7 @@ public class CubeManager : MonoBehaviour
                 DestroyImmediate(gameCubesList[bottomCubeIndex + 1]);
                 DestroyImmediate(gameCubesList[bottomCubeIndex]);
                 DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
-                gameCubesList.RemoveAll(GameObject => GameObject == null);
+                gameCubesList.RemoveAll(cube => cube == null);
                 ScoreManager.instance.UpdateScore(3);
                 ScoreManager.instance.UpdateCubesSplit(3);
                 ScoreManager.instance.SetWonText();
@@ -344,7 +344,7 @@ public class CubeManager : MonoBehaviour
             DestroyImmediate(gameCubesList[bottomCubeIndex]);
             DestroyImmediate(gameCubesList[bottomCubeIndex + 1]);
             DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
-            gameCubesList.RemoveAll(GameObject => GameObject == null);
+            gameCubesList.RemoveAll(cube => cube == null);
             ScoreManager.instance.UpdateScore(3);
             ScoreManager.instance.UpdateCubesSplit(3);
             AudioManager.instance.PlaySCmatch(3);
@@ -363,7 +363,7 @@ public class CubeManager : MonoBehaviour
                 DestroyImmediate(gameCubesList[bottomCubeIndex]);
                 DestroyImmediate(gameCubesList[bottomCubeIndex + 1]);
                 if (bottomCubeIndex - 1 >= 0) DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
-                gameCubesList.RemoveAll(GameObject => GameObject == null);
+                gameCubesList.RemoveAll(cube => cube == null);
                 ScoreManager.instance.UpdateScore(3);
                 ScoreManager.instance.UpdateCubesSplit(3);
                 AudioManager.instance.PlaySCmatch(3);
@@ -383,7 +383,7 @@ public class CubeManager : MonoBehaviour
                         deleteFollow = gameCubesList[bottomCubeIndex];
                         DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
 
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         ScoreManager.instance.UpdateScore(3);
                         ScoreManager.instance.UpdateCubesSplit(3);
                         bottomCubeIndex = indexToDelete - 1;
@@ -404,7 +404,7 @@ public class CubeManager : MonoBehaviour
                         DestroyImmediate(gameCubesList[bottomCubeIndex + 1]);
                         DestroyImmediate(gameCubesList[bottomCubeIndex]);
                         DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         ScoreManager.instance.UpdateScore(3);
                         ScoreManager.instance.UpdateCubesSplit(3);
                         bottomCubeIndex = indexToDelete - 1;
@@ -427,7 +427,7 @@ public class CubeManager : MonoBehaviour
                         DestroyImmediate(gameCubesList[bottomCubeIndex]);
                         DestroyImmediate(gameCubesList[bottomCubeIndex + 1]);
                         DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         ScoreManager.instance.UpdateScore(3);
                         ScoreManager.instance.UpdateCubesSplit(3);
                         bottomCubeIndex = indexToDelete - 1;
@@ -451,7 +451,7 @@ public class CubeManager : MonoBehaviour
                         SpawnSpecialConnect(bottomCubeIndex + 1);
                         DestroyImmediate(gameCubesList[bottomCubeIndex]);
                         DestroyImmediate(gameCubesList[bottomCubeIndex + 1]);
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         ScoreManager.instance.UpdateScore(3);
                         ScoreManager.instance.UpdateCubesSplit(3);
                         bottomCubeIndex = indexToDelete;
@@ -475,7 +475,7 @@ public class CubeManager : MonoBehaviour
                         SpawnSpecialConnect(bottomCubeIndex - 1);
                         DestroyImmediate(gameCubesList[bottomCubeIndex]);
                         DestroyImmediate(gameCubesList[bottomCubeIndex - 1]);
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         ScoreManager.instance.UpdateScore(3);
                         ScoreManager.instance.UpdateCubesSplit(3);
                         bottomCubeIndex = indexToDelete - 1;
@@ -501,7 +501,7 @@ public class CubeManager : MonoBehaviour
                         DestroyImmediate(gameCubesList[indexToDelete]);
                         ScoreManager.instance.UpdateCubesSplit(2);
                         bottomCubeIndex = indexToDelete;
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         objToCheck = gameCubesList[bottomCubeIndex];
                         print(11);
                     }
@@ -521,7 +521,7 @@ public class CubeManager : MonoBehaviour
                         DestroyImmediate(gameCubesList[indexToDelete - 1]);
                         ScoreManager.instance.UpdateCubesSplit(2);
                         bottomCubeIndex = indexToDelete - 1;
-                        gameCubesList.RemoveAll(GameObject => GameObject == null);
+                        gameCubesList.RemoveAll(cube => cube == null);
                         objToCheck = gameCubesList[bottomCubeIndex];
                         print(12);
                     }
@@ -767,7 +767,7 @@ public class CubeManager : MonoBehaviour
                 {
                     SpawnCubeConnect(bottomCubeIndex);
                     DestroyImmediate(deleteFollow);
-                    gameCubesList.RemoveAll(GameObject => GameObject == null);
+                    gameCubesList.RemoveAll(cube => cube == null);
                     objToCheck = gameCubesList[bottomCubeIndex];
                     DropGameCubes();
                 }

@@ -253,19 +253,19 @@ public class CubeShopScript : MonoBehaviour
 
     IEnumerator GoToCurrentActiveSkinCo()
     {
-        int tempNum = PlayerPrefs.GetInt("ActiveCube", defaultUnlockedNum);
+        int activeNum = PlayerPrefs.GetInt("ActiveCube", defaultUnlockedNum);
 
 
-        if (tempNum != curImageNum)
+        if (activeNum != curImageNum)
         {
 
-            if (tempNum > allSkinPlaceholders.Count/2 )
+            if (activeNum > allSkinPlaceholders.Count/2 )
             {
                 do
                 {
                     MoveLeft();
                     yield return new WaitForSeconds(0.1f);
-                } while (curImageNum != tempNum);
+                } while (curImageNum != activeNum);
             }
             else
             {
@@ -273,7 +273,7 @@ public class CubeShopScript : MonoBehaviour
                 {
                     MoveRight();
                     yield return new WaitForSeconds(0.1f);
-                } while (curImageNum != tempNum);
+                } while (curImageNum != activeNum);
             }
         }
         SelectCube();
@@ -331,16 +331,16 @@ public class CubeShopScript : MonoBehaviour
     {
         for (int i = 0; i < numSkins; i++)
         {
-            GameObject tempHolder = Instantiate(shopImagePrefab, shopImagePrefab.transform.position, shopImagePrefab.transform.rotation);
+            GameObject placeholder = Instantiate(shopImagePrefab, shopImagePrefab.transform.position, shopImagePrefab.transform.rotation);
 
-            string tempName = allCubeSkinLockedMaterials[i].name.ToLower();
-            string[] splitName = tempName.Split(new string[] { "_" }, System.StringSplitOptions.None);
-            tempHolder.GetComponent<ShopIdentifier>().SetNameNum(splitName[0], i);
-            allSkinNames.Add(tempHolder.GetComponent<ShopIdentifier>().skinName);
+            string materialName = allCubeSkinLockedMaterials[i].name.ToLower();
+            string[] splitName = materialName.Split(new string[] { "_" }, System.StringSplitOptions.None);
+            placeholder.GetComponent<ShopIdentifier>().SetNameNum(splitName[0], i);
+            allSkinNames.Add(placeholder.GetComponent<ShopIdentifier>().skinName);
 
-            tempHolder.transform.SetParent(scrollPanel.transform);
-            tempHolder.transform.localScale = Vector3.one;
-            tempHolder.transform.GetChild(0).GetComponent<Renderer>().material = allCubeSkinLockedMaterials[i];
+            placeholder.transform.SetParent(scrollPanel.transform);
+            placeholder.transform.localScale = Vector3.one;
+            placeholder.transform.GetChild(0).GetComponent<Renderer>().material = allCubeSkinLockedMaterials[i];
         }
         SeparateCubes();
 
@@ -516,17 +516,17 @@ public class CubeShopScript : MonoBehaviour
 
     IEnumerator MoveLeftRight(int dir)
     {
-        float elapsedHeightTime = 0f;
+        float elapsedTime = 0f;
         float totalTime = 0.1f;
 
         Vector2 startingPos = new Vector2(scrollPanel.anchoredPosition.x, scrollPanel.anchoredPosition.y);
         Vector2 endPos = new Vector2(scrollPanel.anchoredPosition.x + (dir * imageDistance), scrollPanel.anchoredPosition.y);
 
-        while (elapsedHeightTime < totalTime)
+        while (elapsedTime < totalTime)
         {
 
-            scrollPanel.anchoredPosition = Vector2.Lerp(startingPos, endPos, (elapsedHeightTime / totalTime));
-            elapsedHeightTime += Time.deltaTime;
+            scrollPanel.anchoredPosition = Vector2.Lerp(startingPos, endPos, (elapsedTime / totalTime));
+            elapsedTime += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
     }

@@ -31,7 +31,7 @@ public class GatchaScript : MonoBehaviour
     string defaultUnlockedName = "wavy";
     bool rewardReady = false;
     int spriteIndex, variableCoins = 0;
-    int num;
+    int wonSkinNum;
     float hypnoSpinSpeed, timeSinceLastColor;
     Sequence mySeq1, cubeSeq, coinSeq, stopSeq, accessSeq;
 
@@ -107,14 +107,14 @@ public class GatchaScript : MonoBehaviour
 
     public void PressGatch()
     {
-        num = 0;
+        wonSkinNum = 0;
         canScroll = false;
         cubeSeq.Kill();
 
-        GameObject temGo = Instantiate(particleEFX, cubeImage.transform.position, Quaternion.identity);
-        Vector3 testPos = temGo.transform.position;
-        testPos.z = 0;
-        temGo.transform.position = testPos;
+        GameObject particles = Instantiate(particleEFX, cubeImage.transform.position, Quaternion.identity);
+        Vector3 particlesPos = particles.transform.position;
+        particlesPos.z = 0;
+        particles.transform.position = particlesPos;
 
             cubeImage.GetComponent<RectTransform>().DOPunchScale(new Vector3(0.25f, 0.25f, 0.25f), 1, 10, 1);
             hypnoSpinSpeed = 0.5f;
@@ -129,11 +129,11 @@ public class GatchaScript : MonoBehaviour
 
             do
             {
-                num = UnityEngine.Random.Range(0, 9);
+                wonSkinNum = UnityEngine.Random.Range(0, 9);
 
-            } while (num == 1);
+            } while (wonSkinNum == 1);
             
-            cubeImage.sprite = cubeSprites[num];
+            cubeImage.sprite = cubeSprites[wonSkinNum];
 
             variableCoins = UnityEngine.Random.Range(18, 35);
             variableGo.SetActive(true);
@@ -208,15 +208,15 @@ public class GatchaScript : MonoBehaviour
         {
             if (EndGamePanelScript.instance != null && notEnoughCoins != null)
             {
-                GameObject temCoinGo = Instantiate(notEnoughCoins, GameScenePanelManager.instance.gameObject.transform);
-                temCoinGo.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 215);
+                GameObject coinWarning = Instantiate(notEnoughCoins, GameScenePanelManager.instance.gameObject.transform);
+                coinWarning.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 215);
 
                 Sequence coinWarningSeq = DOTween.Sequence();
-                coinWarningSeq.Append(temCoinGo.GetComponent<Text>().DOFade(1, 0.75f));
-                coinWarningSeq.Append(temCoinGo.transform.GetChild(0).GetComponent<Text>().DOFade(1, 0.75f));
+                coinWarningSeq.Append(coinWarning.GetComponent<Text>().DOFade(1, 0.75f));
+                coinWarningSeq.Append(coinWarning.transform.GetChild(0).GetComponent<Text>().DOFade(1, 0.75f));
                 coinWarningSeq.AppendInterval(0.5f);
-                coinWarningSeq.Append(temCoinGo.GetComponent<Text>().DOFade(0, 0.75f));
-                coinWarningSeq.Append(temCoinGo.transform.GetChild(0).GetComponent<Text>().DOFade(0, 0.75f));
+                coinWarningSeq.Append(coinWarning.GetComponent<Text>().DOFade(0, 0.75f));
+                coinWarningSeq.Append(coinWarning.transform.GetChild(0).GetComponent<Text>().DOFade(0, 0.75f));
 
 
                 coinWarningSeq.Play();
@@ -234,7 +234,7 @@ public class GatchaScript : MonoBehaviour
         isSelecting = false;
         hasSelected = false;
 
-        TryUnlockSkin(num);
+        TryUnlockSkin(wonSkinNum);
 
         CurrencyManager.instance.AddRemoveCurrency(variableCoins);
 

@@ -13,9 +13,9 @@ public class IAPManager : MonoBehaviour {
 
     public static IAPManager instance;
 
-    string lastTransactionProdudctId = String.Empty;
+    string lastTransactionProductId = String.Empty;
 
-    static bool ListnersAdded = false;
+    static bool ListenersAdded = false;
 
     void Awake()
     {

@@ -112,18 +112,18 @@ public class OpponentController : MonoBehaviour {
 	public void SetupInventory(){
 		AudioManager.instance.PlayRandom (0);
 		for (int i = 0; i < 2; i++) {
-			GameObject a = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "OpponentCube", 1);
-			a.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
-			a.GetComponent<Rigidbody> ().isKinematic = true;
+			GameObject cube = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "OpponentCube", 1);
+			cube.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
+			cube.GetComponent<Rigidbody> ().isKinematic = true;
 		}
 	}
 
 	public void SetupTutorialInventory(){
 		AudioManager.instance.PlayRandom (0);
 		for (int i = 0; i < 2; i++) {
-			GameObject a = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "TutorialOpponentCube", 1);
-			a.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
-			a.GetComponent<Rigidbody> ().isKinematic = true;
+			GameObject cube = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "TutorialOpponentCube", 1);
+			cube.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
+			cube.GetComponent<Rigidbody> ().isKinematic = true;
 		}
 	}
 
@@ -135,9 +135,9 @@ public class OpponentController : MonoBehaviour {
 		for (int i = 0; i < 2; i++) {
 			
 			if (inventoryParents [i].childCount == 0) {
-				GameObject a = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "OpponentCube", 1);
-				a.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
-				a.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject cube = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "OpponentCube", 1);
+				cube.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
+				cube.GetComponent<Rigidbody> ().isKinematic = true;
 			}
 		}
 	}
@@ -146,9 +146,9 @@ public class OpponentController : MonoBehaviour {
 		for (int i = 0; i < 2; i++) {
 			
 			if (inventoryParents [i].childCount == 0) {
-				GameObject a = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "NewTutorialOpponentCube", 0);
-				a.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
-				a.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject cube = CubeManager.instance.CreateCube (Vector3.zero, Quaternion.identity, new Vector3 (50, 50, 50), inventoryParents [i], "NewTutorialOpponentCube", 0);
+				cube.transform.DOPunchScale (new Vector3 (2, 2, 2), 1, 10, 1);
+				cube.GetComponent<Rigidbody> ().isKinematic = true;
 			}
 		}
 	}

@@ -111,13 +111,13 @@ public class PlayerController : MonoBehaviour
 
                 if (selectingRandom && TutorialScript.instance == null)
                 {
-                    if (dragTime > 3f)
+                    if (timeSincePress > 3f)
                     {
                         draggingObject = inventoryParents[Random.Range(0, 2)].GetChild(0).gameObject;
                     }
                     else
                     {
-                        dragTime += Time.deltaTime;
+                        timeSincePress += Time.deltaTime;
                     }
                 }
             }
@@ -193,11 +193,11 @@ public class PlayerController : MonoBehaviour
         OpponentController.instance.hasSuperCubed = false;
     }
 
-    float dragTime;
+    float timeSincePress;
 
     void PlayerPressed()
     {
-        dragTime = 0f;
+        timeSincePress = 0f;
         draggingObject = GetObjectFromMouseRaycast();
 
         if (selectingRandom)
@@ -311,7 +311,7 @@ public class PlayerController : MonoBehaviour
     {
         if (draggingObject != null)
         {
-            dragTime += Time.deltaTime; //poorly named, but this is time since mouse pressed
+            timeSincePress += Time.deltaTime;
 
         }
     }
@@ -327,7 +327,7 @@ public class PlayerController : MonoBehaviour
             if (selectingRandom)
                 return;
 
-            if (dragTime >= 0.25f) //dragging and not tap
+            if (timeSincePress >= 0.25f) //dragging and not tap
             {
 
                 if (Camera.main.ScreenToViewportPoint(Input.mousePosition).y > 0.3f)
@@ -480,7 +480,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            dragTime = 0f;
+            timeSincePress = 0f;
         }
 
         GameManager.instance.moveClockBack();

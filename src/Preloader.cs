@@ -306,20 +306,20 @@ public class Preloader : MonoBehaviour , IPublishingListener {
 	}
 
 	public void NoNetworkWarning() {
-		GameObject prefab = Instantiate (noNetworkPrefab, Vector3.zero, Quaternion.identity);
+		GameObject warning = Instantiate (noNetworkPrefab, Vector3.zero, Quaternion.identity);
 		if (MainMenuScript.instance != null) {
-			prefab.transform.SetParent (MainMenuScript.instance.gameObject.transform);
+			warning.transform.SetParent (MainMenuScript.instance.gameObject.transform);
 		} else if (ShopScript.instance != null) {
-			prefab.transform.SetParent (ShopScript.instance.gameObject.transform);
+			warning.transform.SetParent (ShopScript.instance.gameObject.transform);
 		} else {
-			prefab.transform.SetParent (EndGamePanelScript.instance.gameObject.transform);
+			warning.transform.SetParent (EndGamePanelScript.instance.gameObject.transform);
 
-            prefab.GetComponent<RectTransform>().localPosition = Vector3.zero;
-            prefab.GetComponent<RectTransform>().localRotation = Quaternion.Euler(Vector3.zero);
+            warning.GetComponent<RectTransform>().localPosition = Vector3.zero;
+            warning.GetComponent<RectTransform>().localRotation = Quaternion.Euler(Vector3.zero);
         }
-		prefab.transform.localScale = new Vector3 (60f,60f,60f);
+		warning.transform.localScale = new Vector3 (60f,60f,60f);
 
-		prefab.transform.GetChild (0).GetComponent<Image> ().DOFade (0f, 0.75f).SetLoops(-1,LoopType.Yoyo);
+		warning.transform.GetChild (0).GetComponent<Image> ().DOFade (0f, 0.75f).SetLoops(-1,LoopType.Yoyo);
 	}
 
     public void unlockCoinsBool()

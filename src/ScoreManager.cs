@@ -176,62 +176,61 @@ public class ScoreManager : MonoBehaviour
         // Scales are percentages divided by 100, so 70 becomes 0.7 and 100 becomes 1.
         float scaleNormal = 70;// Inactive
         float scaleBig = 100;
-        // This is the tween duration in seconds, not a scale.
-        float cubeScale = .25f;
+        float scaleDuration = .25f;
 
         if (!GameManager.instance.gameOver)
         {
             if(GameManager.instance.turn == 0)
             {
-                scoreTexts[0].transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), cubeScale);
-                scoreTexts[1].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
+                scoreTexts[0].transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), scaleDuration);
+                scoreTexts[1].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
                 if (TutorialScript.instance == null)
                 {
-                    playerScoreUnderline.transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), cubeScale);
-                    aiScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
+                    playerScoreUnderline.transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), scaleDuration);
+                    aiScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
                 }
 
-                PlayerController.instance.inventoryParents[0].transform.parent.DOScale(1, cubeScale);
+                PlayerController.instance.inventoryParents[0].transform.parent.DOScale(1, scaleDuration);
 
                 if (TutorialScript.instance == null && !PlayerController.instance.superBlocked)
                 {
                     PlayerController.instance.randomizeButton.interactable = true;
                 }
-                PlayerController.instance.randomizeButton.transform.DOScale(1, cubeScale);
+                PlayerController.instance.randomizeButton.transform.DOScale(1, scaleDuration);
             }
             else if(GameManager.instance.turn == 1)
             {
-                scoreTexts[1].transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), cubeScale);
-                scoreTexts[0].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
+                scoreTexts[1].transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), scaleDuration);
+                scoreTexts[0].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
                 if (TutorialScript.instance == null)
                 {
-                    playerScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
-                    aiScoreUnderline.transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), cubeScale);
+                    playerScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
+                    aiScoreUnderline.transform.DOScale(new Vector3(scaleBig / 100, scaleBig / 100, 1), scaleDuration);
                 }
 
-                PlayerController.instance.inventoryParents[0].transform.parent.DOScale(.5f, cubeScale);
+                PlayerController.instance.inventoryParents[0].transform.parent.DOScale(.5f, scaleDuration);
 
                 if (TutorialScript.instance == null)
                 {
                     PlayerController.instance.randomizeButton.interactable = false;
                 }
-                PlayerController.instance.randomizeButton.transform.DOScale(.5f, cubeScale);
+                PlayerController.instance.randomizeButton.transform.DOScale(.5f, scaleDuration);
             }
         }
         else
         {
-            scoreTexts[0].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
-            scoreTexts[1].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
+            scoreTexts[0].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
+            scoreTexts[1].transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
             if (TutorialScript.instance == null)
             {
-                playerScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
-                aiScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), cubeScale);
+                playerScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
+                aiScoreUnderline.transform.DOScale(new Vector3(scaleNormal / 100, scaleNormal / 100, 1), scaleDuration);
             }
 
-            PlayerController.instance.inventoryParents[0].transform.parent.DOScale(.5f, cubeScale);
+            PlayerController.instance.inventoryParents[0].transform.parent.DOScale(.5f, scaleDuration);
 
             PlayerController.instance.randomizeButton.interactable = false;
-            PlayerController.instance.randomizeButton.transform.DOScale(.5f, cubeScale);
+            PlayerController.instance.randomizeButton.transform.DOScale(.5f, scaleDuration);
         }
     }
 }
