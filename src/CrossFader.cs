@@ -51,7 +51,7 @@ public class CrossFader : MonoBehaviour
 
 			// Unless sound and music are both on, the new track stays at volume 0 and no fade
 			// runs.
-			if (PlayerPrefs.GetInt ("SoundState", 3) != (int)AudioManager.SoundStates.soundAndMusic) {
+			if (PlayerPrefs.GetInt ("SoundState", (int)AudioManager.SoundStates.soundAndMusic) != (int)AudioManager.SoundStates.soundAndMusic) {
 				return;
 			}
 

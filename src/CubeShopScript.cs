@@ -64,7 +64,7 @@ public class CubeShopScript : MonoBehaviour
         }
         unlockedSkinNums = PlayerPrefsX.GetIntArray("UnlockedCubeNums", defaultUnlockedNum, 1).ToList();
         unlockedSkinNames = PlayerPrefsX.GetStringArray("UnlockedCubeNames", defaultUnlockedName, 1).ToList();
-        currentCube = PlayerPrefs.GetInt("ActiveCube", 1);
+        currentCube = PlayerPrefs.GetInt("ActiveCube", defaultUnlockedNum);
     }
 
     public void ConfirmUnlockCube()

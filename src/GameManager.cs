@@ -192,7 +192,7 @@ public class GameManager : MonoBehaviour {
             clockImg.gameObject.SetActive(false);
         }
 
-        numCountdown = 10f;
+        numCountdown = totalCountdown;
         countdown = false;
         timeSinceLastTic = 0;
         ScoreManager.instance.combo = 0;

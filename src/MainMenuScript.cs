@@ -47,18 +47,18 @@ public class MainMenuScript : MonoBehaviour
         {
             PlayerPrefs.SetInt("SoundState", 1);
             soundState = true;
-            AudioManager.instance.SetSoundState(3);
+            AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.soundAndMusic);
 
         }
         else if (PlayerPrefs.GetInt("SoundState") == 0)
         {
             soundState = false;
-            AudioManager.instance.SetSoundState(1);
+            AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.muted);
         }
         else
         {
             soundState = true;
-            AudioManager.instance.SetSoundState(3);
+            AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.soundAndMusic);
         }
 
         if (!PlayerPrefs.HasKey("FirstTime"))
@@ -204,7 +204,7 @@ public class MainMenuScript : MonoBehaviour
     {
         AudioManager.instance.PlayUIBackForward(1);
 
-        AudioManager.instance.SetSoundState(3);
+        AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.soundAndMusic);
 
         soundButtons[0].SetActive(false);
         soundButtons[1].SetActive(true);
@@ -215,7 +215,7 @@ public class MainMenuScript : MonoBehaviour
     {
         AudioManager.instance.PlayUIBackForward(0);
 
-        AudioManager.instance.SetSoundState(1);
+        AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.muted);
 
         soundButtons[0].SetActive(true);
         soundButtons[1].SetActive(false);
@@ -311,13 +311,13 @@ public class MainMenuScript : MonoBehaviour
     {
         if (soundState)
         {
-            AudioManager.instance.SetSoundState(1);
+            AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.muted);
             PlayerPrefs.SetInt("SoundState", 0);
             soundState = false;
         }
         else
         {
-            AudioManager.instance.SetSoundState(3);
+            AudioManager.instance.SetSoundState((int)AudioManager.SoundStates.soundAndMusic);
             PlayerPrefs.SetInt("SoundState", 1);
             soundState = true;
         }
