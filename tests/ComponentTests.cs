@@ -1,4 +1,4 @@
-// The small components where the menus hold them (J27-J33), SkinManager (J34) and the helpers (J35).
+// The small components where the menus hold them, SkinManager and the helpers.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The match (J7-J16) and the rules it rests on, driven with the example's commands in the example's GameScene.
+// The match and the rules it rests on, driven with the example's commands in the example's GameScene.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

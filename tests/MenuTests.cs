@@ -1,4 +1,4 @@
-// The start and the main menu (J1-J6) and the services they use (J23-J26), driven with the example's commands.
+// The start and the main menu and the services they use, driven with the example's commands.
 using System.Linq;
 using UnityEngine;
 using Xunit;

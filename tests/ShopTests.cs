@@ -1,4 +1,4 @@
-// The gatcha (J17, J18) and the shop (J19-J21), driven with the example's commands, and their rules on too few coins.
+// The gatcha and the shop, driven with the example's commands, and their rules on too few coins.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

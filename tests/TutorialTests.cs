@@ -1,4 +1,4 @@
-// The tutorial (J22), driven with the example's commands from a first run's Intro.
+// The tutorial, driven with the example's commands from a first run's Intro.
 using System.Linq;
 using UnityEngine;
 using Xunit;
